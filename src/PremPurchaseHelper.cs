@@ -134,8 +134,11 @@ public class PremPurchaseHelper : MonoBehaviour {
 
         if (transaction.VerificationState != eBillingTransactionVerificationState.SUCCESS) {
             transaction.OnCustomVerificationFinished(eBillingTransactionVerificationState.SUCCESS);
-        } else if (transaction.TransactionState == eBillingTransactionState.PURCHASED) {
-            ApplyPurchase(transaction);
+        } else {
+            // A failed purchase reports its error too, so the caller can tell the player.
+            if (transaction.TransactionState == eBillingTransactionState.PURCHASED) {
+                ApplyPurchase(transaction);
+            }
 
             if (_operationCompletedHandler != null) _operationCompletedHandler(transaction.Error);
         }

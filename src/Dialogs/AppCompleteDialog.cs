@@ -110,7 +110,7 @@ namespace Dialogs
 					break;
 			}
 			// Chains through the next help steps, each using this same handler when it closes.
-			if (help.NextType != HelpType.NOT_INITIALIZED)
+			if (help.NextType != HelpType.NONE)
 			{
 				GetComponentInParent<HelpScene>().ShowHelp(help.NextType, OnHelpClosed);
 			}

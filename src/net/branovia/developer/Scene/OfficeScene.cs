@@ -3,7 +3,6 @@ using Dialogs;
 using Helpers;
 using JetBrains.Annotations;
 using Model;
-using net.branovia.developer.Data;
 using net.branovia.developer.Helpers;
 using net.branovia.developer.Model;
 using net.branovia.developer.Model.Data;

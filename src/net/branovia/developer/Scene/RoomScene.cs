@@ -1,5 +1,4 @@
 using Dialogs;
-using net.branovia.developer.Data;
 using net.branovia.developer.Helpers;
 using net.branovia.developer.Model;
 using net.branovia.developer.Model.Data;

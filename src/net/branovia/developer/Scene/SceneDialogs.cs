@@ -248,7 +248,7 @@ namespace net.branovia.developer.Scene
             FindObjectOfType<PanelScript>().GetComponent<RectTransform>().SetAsLastSibling();
         }
 
-        public void ShowPlayerViewDialog(Dialog.OnDialogHidden onDialogHidden)
+        public void ShowPlayerViewDialog(Dialog.OnDialogHidden onDialogHidden = null)
         {
             Debug.Log("[SceneDialogs] ShowPlayerViewDialog : ");
 
@@ -447,6 +447,22 @@ namespace net.branovia.developer.Scene
         //========================
         // OTHER
         //========================
+
+        /// <summary>
+        /// The no-money message for a purchase that cash does not cover; a negative balance gets its
+        /// own texts.
+        /// </summary>
+        public void ShowNoEnoughMoneyDialog()
+        {
+            if (global::Helpers.PlayerStateContainer.GetCashMoney() >= 0)
+            {
+                ShowOneButtonDialog("no_enough_money_title", "no_enough_money_message");
+            }
+            else
+            {
+                ShowOneButtonDialog("no_enough_money_title_less_zero", "no_enough_money_message_less_zero");
+            }
+        }
 
         public void ShowToast(string textKey)
         {

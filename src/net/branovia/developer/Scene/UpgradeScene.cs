@@ -42,6 +42,10 @@ namespace net.branovia.developer.Scene {
             Messenger.AddListener("PLAYER_VIEW_CHANGED", ShowStartHelp);
             _started = true;
             ShowStartHelp();
+            // A new player first chooses a look; its OK starts the hints above.
+            if (DataHelper.Instance.GetLong("PlayerViewDialogShown") <= 0) {
+                FindObjectOfType<SceneDialogs>().ShowPlayerViewDialog();
+            }
         }
 
         void OnDestroy() {

@@ -4,7 +4,6 @@ using net.branovia.developer.Utils;
 using Model;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 
 namespace net.branovia.developer.View
 {

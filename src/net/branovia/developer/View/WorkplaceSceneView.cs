@@ -12,7 +12,7 @@ namespace net.branovia.developer.View
         /// </summary>
         public void UpdateVisibility()
         {
-            gameObject.SetActive(OfficeUtils.IsWorkplacePurchased(Helpers.WorkplacesContainer.GetWorkplace(_workspaceNumber)));
+            gameObject.SetActive(OfficeUtils.IsWorkplacePurchased(global::Helpers.WorkplacesContainer.GetWorkplace(_workspaceNumber)));
         }
     }
 }
