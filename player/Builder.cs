@@ -90,7 +90,30 @@ namespace Player
                     field.SetValue(component, string.Empty);
                 }
             }
+            // A button's label goes inside the button, as in a prefab.
+            foreach (FieldInfo field in SerializedFields(type).Where(field => field.Name.EndsWith("ButtonText")))
+            {
+                Nest(component, field.Name.Substring(0, field.Name.Length - "Text".Length), field.Name);
+            }
             return component;
+        }
+
+        /// <summary>
+        /// Moves the objects of the named fields under the object of the parent field, as a prefab
+        /// nests them.
+        /// </summary>
+        public static void Nest(Component component, string parentField, params string[] childFields)
+        {
+            Transform parent = ObjectOf(Get<object>(component, parentField)).transform;
+            foreach (string childField in childFields)
+            {
+                ObjectOf(Get<object>(component, childField)).transform.SetParent(parent, false);
+            }
+        }
+
+        private static GameObject ObjectOf(object value)
+        {
+            return value is Component ? ((Component) value).gameObject : (GameObject) value;
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace Player
     /// </summary>
     public static class Commands
     {
+        private const int MaxTextLength = 160;
+
         public static bool Quitting { get; private set; }
 
         public static string Execute(string line)
@@ -229,11 +231,11 @@ namespace Player
                     ShowObject(section, string.Empty, output);
                 }
             }
-            output.Append(string.Format("player: cash {0}$, bank {1}$, health {2}/{3}, food {4}/{5}, energy {6}/{7}, exp {8}, level {9}",
+            output.Append(string.Format(CultureInfo.InvariantCulture, "player: cash {0}$, bank {1}$, health {2:0.###}/{3:0.###}, food {4:0.###}/{5:0.###}, energy {6:0.###}/{7:0.###}, exp {8}, level {9}",
                 PlayerStateContainer.GetCashMoney(), PlayerStateContainer.GetBankMoney(),
-                PlayerStateContainer.GetHealthForDisplay(), PlayerStateContainer.GetMaxHealthForDisplay(),
-                PlayerStateContainer.GetFoodForDisplay(), PlayerStateContainer.GetMaxFoodForDisplay(),
-                PlayerStateContainer.GetEnergyForDisplay(), PlayerStateContainer.GetMaxEnergyForDisplay(),
+                PlayerStateContainer.GetHealth() * 0.001m, PlayerStateContainer.GetMaxHealth() * 0.001m,
+                PlayerStateContainer.GetFood() * 0.001m, PlayerStateContainer.GetMaxFood() * 0.001m,
+                PlayerStateContainer.GetEnergy() * 0.001m, PlayerStateContainer.GetMaxEnergy() * 0.001m,
                 PlayerStateContainer.GetExp(), LevelsContainer.GetCurrentLevel().Number));
             return output.ToString();
         }
@@ -244,7 +246,9 @@ namespace Player
             Text text = transform.GetComponent<Text>();
             if (text != null && text.text.Length > 0)
             {
-                output.AppendLine("  " + name + ": " + text.text.Replace("\n", " / "));
+                // A long text shows its end, as a screen scrolled to the last line does.
+                string shown = text.text.Length > MaxTextLength ? "..." + text.text.Substring(text.text.Length - MaxTextLength) : text.text;
+                output.AppendLine("  " + name + ": " + shown.Replace("\n", " / "));
             }
             Image image = transform.GetComponent<Image>();
             if (image != null && image.sprite != null)

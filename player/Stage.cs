@@ -344,6 +344,17 @@ namespace Player
             {
                 Builder.Add<WinBoxAnimListener>(transform, "_winBox");
             }
+            foreach (PurchaseItemView item in component.GetComponentsInChildren<PurchaseItemView>(true))
+            {
+                Builder.Nest(item, "_priceParent", "_priceText");
+            }
+            foreach (WorkplaceItemView item in component.GetComponentsInChildren<WorkplaceItemView>(true))
+            {
+                Builder.Nest(item, "_blockedPrent", "_buyButton");
+                Builder.Nest(item, "_emptyParent", "_takeOrderButton");
+                Builder.Nest(item, "_cancelParent", "_cancelButton", "_videoButton");
+                Builder.Nest(item, "_activeParent", "_priceText", "_expText", "_titleText", "_timerText", "_progressBar", "_completeButton", "_cancelParent");
+            }
             if (component is CommonDialog)
             {
                 Label(Builder.Get<Button>(component, "_positiveButton").transform, "_label", "common_dialog_ok");

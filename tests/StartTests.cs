@@ -26,7 +26,7 @@ namespace Tests
 
             string screen = Run("show");
             Assert.Contains("dialogs: \n", screen.Replace("\r", string.Empty));
-            Assert.EndsWith("energy 5/5, exp 0, level 0", screen);
+            Assert.EndsWith("energy 4.95/5, exp 0, level 0", screen);
             Assert.Equal(4950, PlayerStateContainer.GetEnergy());
         }
     }
