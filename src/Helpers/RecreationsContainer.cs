@@ -37,7 +37,7 @@ namespace Helpers
         private static readonly List<Recreation> _restRecreations = new List<Recreation>
         {
             new Recreation(RecreationType.Sleep, 0, "recreation_sleep_title", "recreation_sleep_description", "sleep", 0, 0,
-                new Bonus(BonusType.Energy, 1500)),
+                new Bonus(BonusType.Energy, 2000)),
             new Recreation(RecreationType.Game, 1, "recreation_game_title", "recreation_game_description", "game", 4, 6,
                 new Bonus(BonusType.Energy, 2000),
                 new Bonus(BonusType.Int, 3)),

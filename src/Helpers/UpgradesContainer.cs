@@ -30,12 +30,12 @@ namespace Helpers
                 UpgradeType.ROOM1_BOOKCASE_1, new Upgrade(UpgradeType.ROOM1_BOOKCASE_1, 0, "upgrade_room1_bookcase_1_title", "upgrade_room1_bookcase_1_description",
                     "upgrade_locked_description", "room1_bookcase_1", 7, 3, UpgradeType.NONE, new[] { UpgradeType.ROOM1_TABLE_1 },
                     new Bonus(BonusType.MaxHealth, 1000),
-                    new Bonus(BonusType.MaxEnergy, 500))
+                    new Bonus(BonusType.MaxEnergy, 1000))
             },
             {
                 UpgradeType.ROOM1_PHONE_1, new Upgrade(UpgradeType.ROOM1_PHONE_1, 1, "upgrade_room1_phone_1_title", "upgrade_room1_phone_1_description",
                     "upgrade_locked_description", "room1_phone_1", 26, 14, UpgradeType.NONE, new[] { UpgradeType.ROOM1_BOOKCASE_1 },
-                    new Bonus(BonusType.MaxEnergy, 500),
+                    new Bonus(BonusType.MaxEnergy, 1000),
                     new Bonus(BonusType.Popularity, 5))
             },
             {
@@ -69,7 +69,7 @@ namespace Helpers
             {
                 UpgradeType.ROOM1_LAMP_1, new Upgrade(UpgradeType.ROOM1_LAMP_1, 5, "upgrade_room1_lamp_1_title", "upgrade_room1_lamp_1_description",
                     "upgrade_locked_description", "room1_lamp_1", 152, 98, UpgradeType.NONE, new[] { UpgradeType.ROOM1_BOOKS_2 },
-                    new Bonus(BonusType.MaxEnergy, 1500))
+                    new Bonus(BonusType.MaxEnergy, 2000))
             },
             {
                 UpgradeType.ROOM1_BADGE_2, new Upgrade(UpgradeType.ROOM1_BADGE_2, 0, "upgrade_room1_badge_2_title", "upgrade_room1_badge_2_description",
@@ -81,7 +81,7 @@ namespace Helpers
                 UpgradeType.ROOM1_MEDAL_1, new Upgrade(UpgradeType.ROOM1_MEDAL_1, 0, "upgrade_room1_medal_1_title", "upgrade_room1_medal_1_description",
                     "upgrade_trophy_locked_description", "room1_medal_1", 0, 0, UpgradeType.NONE, new UpgradeType[0],
                     new Bonus(BonusType.Popularity, 15),
-                    new Bonus(BonusType.MaxHealth, 500))
+                    new Bonus(BonusType.MaxHealth, 1000))
             },
             {
                 UpgradeType.ROOM1_BOOKS_3, new Upgrade(UpgradeType.ROOM1_BOOKS_3, 6, "upgrade_room1_books_3_title", "upgrade_room1_books_3_description",
@@ -116,12 +116,12 @@ namespace Helpers
                 UpgradeType.ROOM1_MEDAL_3, new Upgrade(UpgradeType.ROOM1_MEDAL_3, 0, "upgrade_room1_medal_3_title", "upgrade_room1_medal_3_description",
                     "upgrade_trophy_locked_description", "room1_medal_3", 0, 0, UpgradeType.NONE, new UpgradeType[0],
                     new Bonus(BonusType.Popularity, 30),
-                    new Bonus(BonusType.MaxHealth, 1500))
+                    new Bonus(BonusType.MaxHealth, 2000))
             },
             {
                 UpgradeType.ROOM1_KETTLE_1, new Upgrade(UpgradeType.ROOM1_KETTLE_1, 9, "upgrade_room1_kettle_1_title", "upgrade_room1_kettle_1_description",
                     "upgrade_locked_description", "room1_kettle_1", 611, 389, UpgradeType.NONE, new[] { UpgradeType.ROOM1_BOOKS_4 },
-                    new Bonus(BonusType.MaxFood, 2500))
+                    new Bonus(BonusType.MaxFood, 3000))
             },
             {
                 UpgradeType.ROOM1_PC_2, new Upgrade(UpgradeType.ROOM1_PC_2, 6, "upgrade_room1_pc_2_title", "upgrade_room1_pc_2_description",
@@ -131,12 +131,12 @@ namespace Helpers
             {
                 UpgradeType.ROOM1_PC_2_MONITOR, new Upgrade(UpgradeType.ROOM1_PC_2_MONITOR, 6, "upgrade_room1_pc_2_monitor_title", "upgrade_room1_pc_2_monitor_description",
                     "upgrade_locked_description", "room1_pc_2_monitor", 0, 0, UpgradeType.ROOM1_PC_2, new UpgradeType[0],
-                    new Bonus(BonusType.MaxHealth, 500))
+                    new Bonus(BonusType.MaxHealth, 1000))
             },
             {
                 UpgradeType.ROOM1_PC_2_KEYBOARD, new Upgrade(UpgradeType.ROOM1_PC_2_KEYBOARD, 6, "upgrade_room1_pc_2_keyboard_title", "upgrade_room1_pc_2_keyboard_description",
                     "upgrade_locked_description", "room1_pc_2_keyboard", 0, 0, UpgradeType.ROOM1_PC_2, new UpgradeType[0],
-                    new Bonus(BonusType.MaxEnergy, 500))
+                    new Bonus(BonusType.MaxEnergy, 1000))
             },
             {
                 UpgradeType.ROOM1_CUP_1, new Upgrade(UpgradeType.ROOM1_CUP_1, 0, "upgrade_room1_cup_1_title", "upgrade_room1_cup_1_description",
@@ -175,12 +175,12 @@ namespace Helpers
             {
                 UpgradeType.ROOM2_PC_3_MONITOR, new Upgrade(UpgradeType.ROOM2_PC_3_MONITOR, 14, "upgrade_room2_pc_3_monitor_title", "upgrade_room2_pc_3_monitor_description",
                     "upgrade_locked_description", "room2_pc_3_monitor", 0, 0, UpgradeType.ROOM2_PC_3, new UpgradeType[0],
-                    new Bonus(BonusType.MaxHealth, 1500))
+                    new Bonus(BonusType.MaxHealth, 2000))
             },
             {
                 UpgradeType.ROOM2_PC_3_KEYBOARD, new Upgrade(UpgradeType.ROOM2_PC_3_KEYBOARD, 14, "upgrade_room2_pc_3_keyboard_title", "upgrade_room2_pc_3_keyboard_description",
                     "upgrade_locked_description", "room2_pc_3_keyboard", 0, 0, UpgradeType.ROOM2_PC_3, new UpgradeType[0],
-                    new Bonus(BonusType.MaxEnergy, 1500))
+                    new Bonus(BonusType.MaxEnergy, 2000))
             },
             {
                 UpgradeType.ROOM2_PHONE_2, new Upgrade(UpgradeType.ROOM2_PHONE_2, 13, "upgrade_room2_phone_2_title", "upgrade_room2_phone_2_description",

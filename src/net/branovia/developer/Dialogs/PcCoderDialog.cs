@@ -21,7 +21,7 @@ namespace net.branovia.developer.Dialogs
     {
         private const int CharsPerClick = 20;
         private const long FoodPerClick = 5;
-        private const long HealthPerClick = 2;
+        private const long HealthPerClick = 5;
 
         [SerializeField]
         private PcCoderScript _coderScript;

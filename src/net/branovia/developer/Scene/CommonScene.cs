@@ -12,7 +12,7 @@ namespace net.branovia.developer.Scene
 {
     /// <summary>
     /// Runs in every scene: moves between scenes, starts the scene's music, pays the published games,
-    /// shows the level-up dialog and plays the rewarded video for its listeners.
+    /// tells of a new level and of a stay in hospital, and plays the rewarded video for its listeners.
     /// </summary>
     public class CommonScene : MonoBehaviour, IRewardedVideoAdListener
     {
@@ -27,12 +27,14 @@ namespace net.branovia.developer.Scene
         {
             MusicPlayer.Instance.PlayMusic(_musicName);
             Messenger.AddListener(Constants.MessagePlayerLevelUp, ShowNewLevelDialog);
+            Messenger.AddListener(Constants.MessagePlayerHospitalized, ShowHospitalizedToast);
             InvokeRepeating("EarnByGames", 0f, 1f);
         }
 
         private void OnDestroy()
         {
             Messenger.RemoveListener(Constants.MessagePlayerLevelUp, ShowNewLevelDialog);
+            Messenger.RemoveListener(Constants.MessagePlayerHospitalized, ShowHospitalizedToast);
         }
 
         public void ChangeScene(SceneType sceneType)
@@ -94,6 +96,11 @@ namespace net.branovia.developer.Scene
         private void ShowNewLevelDialog()
         {
             FindObjectOfType<SceneDialogs>().ShowNewLevelDialog();
+        }
+
+        private void ShowHospitalizedToast()
+        {
+            FindObjectOfType<SceneDialogs>().ShowToast("player_hospitalized_message", RecreationUtils.GetHospitalizePrice());
         }
 
         private void EarnByGames()
