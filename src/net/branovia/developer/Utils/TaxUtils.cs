@@ -9,9 +9,10 @@ namespace net.branovia.developer.Utils {
         private const string TaxPrefName = "player_state_tax";
 
         /// <summary>
-        /// Share of each earning that becomes due: 13%, truncated, e.g. 1000 books 130.
+        /// Share of each earning that becomes due: 13%, truncated, e.g. 1000 books 130 and 900
+        /// books 117.
         /// </summary>
-        private const float TaxRate = 0.13f;
+        private const double TaxRate = 0.13;
 
         public static long OnEarnMoney(long amount) {
             return DataHelper.Instance.AppendLong(TaxPrefName, (long) (amount * TaxRate));
