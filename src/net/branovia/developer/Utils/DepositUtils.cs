@@ -27,7 +27,7 @@ namespace net.branovia.developer.Utils
                 // loss.
                 var dateDiff = Math.Max(0, currentDate - savedDepositDate);
                 // Fractional months count, so 45 days gives 1.5 and 1000 money grows to about
-                // 1076, adding 76.
+                // 1076, truncated to 1075, adding 75.
                 var monthDiffs = dateDiff / (30d * TimeSpan.TicksPerDay);
 
                 var addedMoney = (long)(Math.Pow(DepositMonthMultiplier, monthDiffs) * money) -
