@@ -310,6 +310,7 @@ namespace Player
             }
             foreach (PcCoderScript coder in component.GetComponentsInChildren<PcCoderScript>(true))
             {
+                Builder.Set(Builder.Fill(Builder.Get<GameObject>(coder, "_completeText"), typeof(LocalizedText)), "_textKey", "pc_dialog_complete");
                 Builder.Set(coder, "_pcImages", 1);
                 Builder.Set(coder, "_keyboardImages", 3);
                 Builder.Set(coder, "_goldKeyboardPcImages", 1);
