@@ -366,6 +366,17 @@ namespace Player
                 Builder.Set(Builder.Get<LocalizedText>(component, "_codingBonusesSumTitle"), "_textKey", "stats_coding_bonuses_sum");
                 Builder.Set(Builder.Get<LocalizedText>(component, "_gamesSumTitle"), "_textKey", "stats_games_summary");
                 Builder.Set(Builder.Get<LocalizedText>(component, "_appsSumTitle"), "_textKey", "stats_apps_summary");
+                Builder.Get<ProgressBar>(component, "_moneyBar").Suffix = "$";
+            }
+            foreach (ToggleImageButton toggle in component.GetComponentsInChildren<ToggleImageButton>(true))
+            {
+                string icon = "Menu/" + toggle.name.Trim('_').Replace("Button", string.Empty);
+                Builder.Get<Image>(toggle, "_checkedImage").sprite = Resources.Load<Sprite>(icon + "_on");
+                Builder.Get<Image>(toggle, "_uncheckedImage").sprite = Resources.Load<Sprite>(icon + "_off");
+            }
+            if (component is PremPurchaseItemsListDialog)
+            {
+                Builder.Fill(Builder.Get<RectTransform>(component, "_scrollTransform").gameObject, typeof(ScrollRect));
             }
             if (component is AppAuctionDialog)
             {
