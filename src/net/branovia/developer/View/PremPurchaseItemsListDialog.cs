@@ -67,8 +67,9 @@ namespace net.branovia.developer.View {
                     PremPurchaseItemView view = _items[i].GetComponent<PremPurchaseItemView>();
 
                     view.PremPurchase = premPurchases [i];
-                    // This runs on every refresh, including after each purchase. It adds the
-                    // handler again to views that are reused.
+                    // This runs on every refresh, including after each purchase, so a reused view
+                    // drops its handler first and keeps only one.
+                    view.ButtonHandler -= OnItemClicked;
                     view.ButtonHandler += OnItemClicked;
                 } else {
                     _items[i].SetActive(false);
