@@ -27,6 +27,9 @@ namespace Tests
                 }
             };
             Debug.ErrorCount = 0;
+            // The texts stay loaded in the process; a new game starts in its own folder's locale.
+            Application.persistentDataPath = DataPath;
+            net.branovia.developer.Helpers.TextHelper.OnLanguageChanged(net.branovia.developer.Helpers.LocaleHelper.GetCurrentLocale());
             Stage.Start(DataPath);
         }
 
