@@ -299,7 +299,7 @@ namespace Dialogs
 							strings.Add(new[] { string.Empty, "...", string.Empty });
 						}
 
-						strings.Add(new [] { TextHelper.GetText("competition_you"), i + ".", _playerClicks.ToString() });
+						strings.Add(new [] { "competition_you", i + ".", _playerClicks.ToString() });
 
 						playerPlace = i;
 
@@ -335,7 +335,7 @@ namespace Dialogs
 				{
 					strings.Add(new [] { string.Empty, "...", string.Empty });
 					strings.Add(new [] { string.Empty, "...", string.Empty });
-					strings.Add(new [] { TextHelper.GetText("competition_you"), _enemies.Count + 1 + ".", _playerClicks.ToString() });
+					strings.Add(new [] { "competition_you", _enemies.Count + 1 + ".", _playerClicks.ToString() });
 				}
 
 				// Only the first column (the player's name) is localized.
@@ -519,7 +519,7 @@ namespace Dialogs
 							strings.Add(new[] { string.Empty, "...", string.Empty });
 						}
 
-						strings.Add(new [] { TextHelper.GetText("competition_you"), i + ".", (ClicksCount - _playerClicks).ToString() });
+						strings.Add(new [] { "competition_you", i + ".", (ClicksCount - _playerClicks).ToString() });
 
 						playerPlace = i;
 
@@ -552,7 +552,7 @@ namespace Dialogs
 				{
 					strings.Add(new [] { string.Empty, "...", string.Empty });
 					strings.Add(new [] { string.Empty, "...", string.Empty });
-					strings.Add(new [] { TextHelper.GetText("competition_you"), _enemies.Count + 1 + ".", (ClicksCount - _playerClicks).ToString() });
+					strings.Add(new [] { "competition_you", _enemies.Count + 1 + ".", (ClicksCount - _playerClicks).ToString() });
 				}
 
 				_competition._resultTextsList.LocalizedCount = 1;
