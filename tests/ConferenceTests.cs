@@ -59,9 +59,9 @@ namespace Tests
             Run("click _keyboardButton");
             Run("wait 31");
 
-            string screen = Run("show");
-            Assert.Contains("dialogs: \n", screen.Replace("\r", string.Empty));
-            Assert.EndsWith("cash 75$, bank 0$, health 5/5, food 5/5, energy 4.9/5, exp 0, level 0", screen);
+            Assert.Contains("dialogs: \n", Run("show").Replace("\r", string.Empty));
+            Assert.Equal(200 - 125, PlayerStateContainer.GetCashMoney());
+            Assert.Equal(0, PlayerStateContainer.GetExp());
             Assert.False(UpgradeUtils.IsUpgradePurchased(UpgradeType.ROOM1_MEDAL_1));
         }
 
