@@ -1,4 +1,5 @@
 using Helpers;
+using net.branovia.developer.Helpers;
 using Xunit;
 
 namespace Tests
@@ -28,6 +29,22 @@ namespace Tests
             Assert.Contains("dialogs: \n", screen.Replace("\r", string.Empty));
             Assert.EndsWith("energy 4.95/5, exp 0, level 0", screen);
             Assert.Equal(4950, PlayerStateContainer.GetEnergy());
+        }
+
+        [Fact]
+        public void QuittingKeepsTheLastSaveWhileOlderOnesAreStillBeingWritten()
+        {
+            for (int i = 1; i <= 2000; i++)
+            {
+                PlayerStateContainer.AddCashMoney(1);
+            }
+            // The writer takes the queued saves within 100 ms and spends a while on them.
+            System.Threading.Thread.Sleep(150);
+            PlayerStateContainer.AddCashMoney(1);
+
+            Restart();
+
+            Assert.Equal(2101, PlayerStateContainer.GetCashMoney());
         }
     }
 }

@@ -20,6 +20,7 @@ namespace net.branovia.developer.Helpers
 		private Thread _thread;
 		private bool _destroying;
 		private static readonly object lockObject = new object();
+		private static readonly object executeLock = new object();
 		/// <summary>
 		/// Guarded by lockObject for every enqueue and dequeue; Count is also read outside the lock
 		/// as a cheap "anything to do" check.
@@ -176,7 +177,9 @@ namespace net.branovia.developer.Helpers
 			if (_commandsQueue.Count > 0)
 			{
 				// Draining on pause holds the lock for the whole batch, so game-thread saves block
-				// until every queued command has run.
+				// until every queued command has run. It first waits for a batch the worker is
+				// running, so the writes keep their order.
+				lock (executeLock)
 				lock (lockObject)
 				{
 					while (_commandsQueue.Count > 0)
@@ -207,25 +210,29 @@ namespace net.branovia.developer.Helpers
 				if (_commandsQueue.Count > 0)
 				{
 					// Commands are moved to a local queue so the lock is released before the slow
-					// SQL runs, letting callers keep enqueueing meanwhile.
-					var tempQueue = new Queue<Command>();
-					lock (lockObject)
+					// SQL runs, letting callers keep enqueueing meanwhile. The batch runs under
+					// executeLock, so OnPause can't run newer commands before it.
+					lock (executeLock)
 					{
-						while (_commandsQueue.Count > 0)
+						var tempQueue = new Queue<Command>();
+						lock (lockObject)
 						{
-							tempQueue.Enqueue(_commandsQueue.Dequeue());
+							while (_commandsQueue.Count > 0)
+							{
+								tempQueue.Enqueue(_commandsQueue.Dequeue());
+							}
 						}
-					}
-					while (tempQueue.Count > 0)
-					{
-						Command command = tempQueue.Dequeue();
-						try
+						while (tempQueue.Count > 0)
 						{
-							_sqlManager.Execute(command.Sql, command.Params);
-						}
-						catch (Exception e)
-						{
-							Debug.LogException(e);
+							Command command = tempQueue.Dequeue();
+							try
+							{
+								_sqlManager.Execute(command.Sql, command.Params);
+							}
+							catch (Exception e)
+							{
+								Debug.LogException(e);
+							}
 						}
 					}
 				}
