@@ -163,7 +163,7 @@ namespace Player
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if ((field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsInitOnly
-                        && !field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+                        && !field.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(field.FieldType))
                     {
                         yield return field;
                     }

@@ -368,6 +368,7 @@ namespace Player
                 Builder.Set(Builder.Get<LocalizedText>(component, "_gamesSumTitle"), "_textKey", "stats_games_summary");
                 Builder.Set(Builder.Get<LocalizedText>(component, "_appsSumTitle"), "_textKey", "stats_apps_summary");
                 Builder.Get<ProgressBar>(component, "_moneyBar").Suffix = "$";
+                Builder.Get<ProgressBar>(component, "_popularityBar").Suffix = string.Empty;
             }
             foreach (ToggleImageButton toggle in component.GetComponentsInChildren<ToggleImageButton>(true))
             {
