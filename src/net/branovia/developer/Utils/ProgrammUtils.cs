@@ -89,10 +89,11 @@ namespace net.branovia.developer.Utils {
         public static void EarnByGames() {
             List<Game> games = DataHelper.Instance.GetGames().Where(game => game.Published > 0 && game.Progress >= game.GetSize()).ToList();
             long now = DateTime.UtcNow.Ticks;
-            if (games.Count == 0 || (GetEarnByGameTicksTime() > 0 && now < GetEarnByGameTicksTime())) {
+            long payoutTime = GetEarnByGameTicksTime();
+            if (games.Count == 0 || now < payoutTime) {
                 return;
             }
-            if (GetEarnByGameTicksTime() > 0) {
+            if (payoutTime > 0) {
                 long earnings = games.Select(GetGameEarnings).Sum();
                 Debug.Log("[ProgrammUtils] EarnByGames : games=" + games.Count + "; earnings=" + earnings);
                 PlayerStateContainer.AddCashMoney(earnings);

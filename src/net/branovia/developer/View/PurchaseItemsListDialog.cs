@@ -173,20 +173,11 @@ namespace net.branovia.developer.View
         }
 
         /// <summary>
-        /// The tutorial step for this list, handed to the scene's own hint handler.
+        /// The tutorial step for this list, handed to the hint handler of the scene that opened it.
         /// </summary>
         private void ShowHelp()
         {
             HelpType helpType = HelpType.NONE;
-            if (SceneType == PurchaseItemView.SceneType.Shop)
-            {
-                if (ItemsType == PurchaseItemView.ItemsType.Food)
-                {
-                    ShopScene shopScene = GetComponentInParent<ShopScene>();
-                    GetComponentInParent<HelpScene>().ShowHelp(HelpType.HELP_26_SHOP_BUY_FOOD, shopScene != null ? shopScene.OnHelpClosed : (HelpView.HelpCloseHandler) null);
-                }
-                return;
-            }
             switch (ItemsType)
             {
                 case PurchaseItemView.ItemsType.Upgrade:
@@ -196,16 +187,17 @@ namespace net.branovia.developer.View
                     helpType = HelpType.HELP_06_ROOM_APPLY_PC;
                     break;
                 case PurchaseItemView.ItemsType.Food:
-                    helpType = HelpType.HELP_34_ROOM_EAT;
+                    helpType = SceneType == PurchaseItemView.SceneType.Shop ? HelpType.HELP_26_SHOP_BUY_FOOD : HelpType.HELP_34_ROOM_EAT;
                     break;
                 case PurchaseItemView.ItemsType.Rest:
                     helpType = HelpType.HELP_37_ROOM_USE_RECREATIONS;
                     break;
             }
-            UpgradeScene upgradeScene = GetComponentInParent<UpgradeScene>();
-            if (helpType != HelpType.NONE && upgradeScene != null)
+            if (helpType != HelpType.NONE)
             {
-                GetComponentInParent<HelpScene>().ShowHelp(helpType, upgradeScene.OnHelpClosed);
+                GetComponentInParent<HelpScene>().ShowHelp(helpType, SceneType == PurchaseItemView.SceneType.Shop
+                    ? (HelpView.HelpCloseHandler) GetComponentInParent<ShopScene>().OnHelpClosed
+                    : GetComponentInParent<UpgradeScene>().OnHelpClosed);
             }
         }
     }
