@@ -34,11 +34,21 @@ namespace Player
                 case "call":
                     return words.Length < 2 ? "usage: call <Component>.<Method> [args]" : Settled(Call(words[1], words.Skip(2).ToArray()));
                 case "click":
-                    return words.Length < 2 ? "usage: click <name> [n]" : Settled(Click(words[1], words.Length > 2 ? int.Parse(words[2]) : 1));
+                    int number = 1;
+                    if (words.Length > 2 && !int.TryParse(words[2], out number))
+                    {
+                        return BadArgument(words[2], typeof(int));
+                    }
+                    return words.Length < 2 ? "usage: click <name> [n]" : Settled(Click(words[1], number));
                 case "type":
                     return words.Length < 2 ? "usage: type <name> <text>" : Settled(Type(words[1], line.Substring(line.IndexOf(words[1], StringComparison.Ordinal) + words[1].Length).Trim()));
                 case "wait":
-                    Host.Advance(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : Stage.Frame);
+                    float seconds = Stage.Frame;
+                    if (words.Length > 1 && !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                    {
+                        return BadArgument(words[1], typeof(float));
+                    }
+                    Host.Advance(seconds);
                     return string.Empty;
                 case "show":
                     return Show();
@@ -84,8 +94,15 @@ namespace Player
             object[] values = new object[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
             {
-                values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType)
-                    : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
+                try
+                {
+                    values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType)
+                        : parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
+                }
+                catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
+                {
+                    return BadArgument(args[i], parameters[i].ParameterType);
+                }
             }
             try
             {
@@ -97,6 +114,11 @@ namespace Player
                 Debug.LogException(e.InnerException);
                 return "failed: " + e.InnerException.Message;
             }
+        }
+
+        private static string BadArgument(string arg, Type type)
+        {
+            return "bad argument " + arg + " for " + type.Name;
         }
 
         private static object Convert(string arg, Type type)

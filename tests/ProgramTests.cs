@@ -58,6 +58,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AFinishedAppLeftUnsoldIsOfferedAgainAfterARestartAndPaysOnce()
+        {
+            CompleteApp();
+            Restart();
+
+            Run("call RoomScene.StartWriteProgramm");
+            Assert.Contains("dialogs: AppCompleteDialog(Clone)", Run("show"));
+            Run("click _sellButton");
+
+            App app = DataHelper.Instance.GetApps().Single();
+            Assert.Equal(1, app.Sold);
+            Assert.Equal(100 + ProgrammUtils.GetAppPrice(app), PlayerStateContainer.GetCashMoney());
+            Run("call RoomScene.StartWriteProgramm");
+            Assert.Contains("dialogs: ProgrammTypeDialog(Clone)", Run("show"));
+        }
+
+        [Fact]
         public void AnAuctionSellsAtTheBidReachedWhenTheTimeIsUp()
         {
             App app = CompleteApp();

@@ -58,6 +58,12 @@ namespace net.branovia.developer.Dialogs
             _autoClicker.UpdateState(true);
             _nameText.text = _programm.Name;
             UpdateProgress();
+            // An app finished earlier and not yet sold goes straight on to its sale.
+            if (_programm.Progress >= _programm.GetSize())
+            {
+                OnProgrammCompleted();
+                return;
+            }
             GetComponentInParent<HelpScene>().ShowHelp(HelpType.HELP_09_ROOM_APP_PROGRESS, null);
         }
 

@@ -104,12 +104,13 @@ namespace net.branovia.developer.Utils {
         }
 
         /// <summary>
-        /// The newest app or game still being written, or null when there is none.
+        /// The newest app or game still being written, or a finished app waiting for its sale, or
+        /// null when there is none.
         /// </summary>
         public static Programm GetCurentProgramm() {
             return DataHelper.Instance.GetApps().Cast<Programm>()
                 .Concat(DataHelper.Instance.GetGames().Cast<Programm>())
-                .Where(programm => programm.Progress < programm.GetSize())
+                .Where(programm => programm.Progress < programm.GetSize() || programm is App && ((App) programm).Sold == 0)
                 .OrderBy(programm => programm.Id)
                 .LastOrDefault();
         }
