@@ -80,6 +80,8 @@ namespace Tests
             App app = CompleteApp();
             Run("click _auctionButton");
             Run("click _runButton");
+            Run("wait 0.3");
+            Assert.Contains("_timeText: 09.5", Run("show"));
             Run("wait 31");
 
             Run("click _runButton");
@@ -112,7 +114,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AWatchedVideoTurnsTheAutoClickerOn()
+        public void AWatchedVideoTurnsTheAutoClickerOnUntilItsTimeRunsOut()
         {
             DataHelper.Instance.SaveApp(new App("Chat", 0, 0, 0));
             Run("call RoomScene.StartWriteProgramm");
@@ -120,7 +122,11 @@ namespace Tests
             Run("click _videoButton");
             Run("wait 5");
 
-            Assert.True(DataHelper.Instance.GetApps().Single().Progress >= 20 * ProgrammUtils.GetCodingSpeed());
+            long progress = DataHelper.Instance.GetApps().Single().Progress;
+            Assert.True(progress >= 20 * ProgrammUtils.GetCodingSpeed());
+            DataHelper.Instance.SetLong("video_played_time", DateTime.UtcNow.Ticks - 1200000000);
+            Run("wait 1");
+            Assert.Equal(progress, DataHelper.Instance.GetApps().Single().Progress);
         }
 
         [Fact]

@@ -128,7 +128,12 @@ namespace Tests
             Assert.True(UpgradeUtils.IsUnlockedForPurchase(UpgradeType.ROOM1_LAMP_1));
 
             Assert.False(UpgradeUtils.IsUnlockedForPurchase(UpgradeType.ROOM1_PC_2_MONITOR));
+            UpgradeUtils.SetUpgradePurchased(UpgradeType.ROOM1_MEDAL_3);
+            Assert.True(UpgradeUtils.IsUnlockedForPurchase(UpgradeType.ROOM1_PC_2_MONITOR));
             UpgradeUtils.SetUpgradePurchased(UpgradeType.ROOM1_PC_2);
+            Run("call CommonScene.ChangeScene Shop");
+            Run("click PcUpgrades");
+            Assert.Matches(@"_titleText: Monitor\n(?:(?!.*_titleText).*\n)*?.*_usedButtonText: Bought", Run("show"));
             Assert.True(UpgradeUtils.IsUpgradePurchased(UpgradeType.ROOM1_PC_2_MONITOR));
             Assert.False(UpgradeUtils.IsUnlockedForActivating(UpgradeType.ROOM1_PC_2_MONITOR));
             UpgradeUtils.ActivateUpgrade(UpgradeType.ROOM1_PC_2);
@@ -152,6 +157,15 @@ namespace Tests
             PcUpgradeUtils.ActivatePcUpgrade(cpu);
             Assert.Equal(2, PcUpgradeUtils.GetPcConfig().CpuCoreCount);
             Assert.Equal(8 + 2, ProgrammUtils.GetCodingSpeed());
+
+            // A newer board replaces the old one and still counts for the parts that need the old.
+            var board = PcsContainer.GetPcUpgrade(PcUpgradeType.Motherboard2);
+            UpgradeUtils.ActivateUpgrade(UpgradeType.ROOM1_PC_2);
+            PcUpgradeUtils.SetPcUpgradePurchased(PcUpgradeType.Motherboard2);
+            PcUpgradeUtils.ActivatePcUpgrade(board);
+            Assert.False(PcUpgradeUtils.IsPcUpgradeActive(PcUpgradeType.Motherboard1));
+            Assert.True(PcUpgradeUtils.IsUnlockedForActivating(board));
+            Assert.True(PcUpgradeUtils.IsUnlockedForActivating(cpu));
         }
 
         private static void Stage()

@@ -172,7 +172,7 @@ namespace net.branovia.developer.Dialogs
 			if (_active && !_completed)
 			{
 				_timer = Math.Max(0, _timer - Time.deltaTime);
-				_timeText.text = string.Format(TimerFormat, _timer, (_timer % 1) * 100);
+				_timeText.text = string.Format(TimerFormat, (int)_timer, (int)(_timer % 1 * 100));
 				// Works because the timer is clamped at 0, so completion fires exactly once and
 				// then stops the price coroutine.
 				if (_timer == 0)

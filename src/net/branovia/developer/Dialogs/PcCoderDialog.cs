@@ -54,7 +54,7 @@ namespace net.branovia.developer.Dialogs
             _videoButton.onClick.AddListener(_commonScene.PlayVideo);
             _commonScene.AddVideoListener(_autoClicker.OnVideoShown);
             _coderScript.OnKeyboardClicked += TypeProgramm;
-            _autoClicker.OnClicked += TypeProgramm;
+            _autoClicker.OnClicked += OnAutoClicked;
             _autoClicker.UpdateState(true);
             _nameText.text = _programm.Name;
             UpdateProgress();
@@ -92,6 +92,19 @@ namespace net.branovia.developer.Dialogs
             if (_programm.Progress >= _programm.GetSize())
             {
                 OnProgrammCompleted();
+            }
+        }
+
+        /// <summary>
+        /// The video's time runs out while the dialog is open too: the clicker hides then and
+        /// writes no more.
+        /// </summary>
+        private void OnAutoClicked()
+        {
+            _autoClicker.UpdateState(true);
+            if (_autoClicker.Active)
+            {
+                TypeProgramm();
             }
         }
 

@@ -56,12 +56,15 @@ namespace net.branovia.developer.Utils {
         }
 
         /// <summary>
-        /// A part goes only into a PC it fits, after the part it depends on.
+        /// A part goes only into a PC it fits, after the part it depends on or a later part of that
+        /// kind, which has replaced it.
         /// </summary>
         public static bool IsUnlockedForActivating(PcUpgrade pcUpgrade) {
             Pc pc = GetPc();
             return pc != null && pc.PcUpgradeTypes.Contains(pcUpgrade.PcUpgradeType)
-                && (pcUpgrade.DepencyUpgrade == PcUpgradeType.None || IsPcUpgradeActive(pcUpgrade.DepencyUpgrade));
+                && (pcUpgrade.DepencyUpgrade == PcUpgradeType.None
+                    || PcsContainer.GetPcUpgrades().Any(other => GetKind(other.PcUpgradeType) == GetKind(pcUpgrade.DepencyUpgrade)
+                        && other.PcUpgradeType >= pcUpgrade.DepencyUpgrade && IsPcUpgradeActive(other.PcUpgradeType)));
         }
 
         public static void SetPcUpgradePurchased(PcUpgradeType pcUpgradeType) {

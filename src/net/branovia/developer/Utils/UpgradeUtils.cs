@@ -88,13 +88,16 @@ namespace net.branovia.developer.Utils {
         }
 
         /// <summary>
-        /// An upgrade with a parent comes with its parent and is never bought alone. Otherwise every
-        /// dependency must be owned, the level reached and the required conference won.
+        /// An upgrade with a parent comes with its parent, so it is unlocked when the parent is (its
+        /// card has no buy button of its own). Otherwise every dependency must be owned, the level
+        /// reached and the required conference won.
         /// </summary>
         public static bool IsUnlockedForPurchase(UpgradeType upgradeType) {
             Upgrade upgrade = UpgradesContainer.GetUpgrade(upgradeType);
-            return upgrade.ParentUpgradeType == UpgradeType.NONE
-                && upgrade.DepencyUpgradeTypes.All(IsUpgradePurchased)
+            if (upgrade.ParentUpgradeType != UpgradeType.NONE) {
+                return IsUnlockedForPurchase(upgrade.ParentUpgradeType);
+            }
+            return upgrade.DepencyUpgradeTypes.All(IsUpgradePurchased)
                 && upgrade.UnlockedByLevel
                 && ReqConfCompetitionContainer.Get(upgradeType) == null;
         }
