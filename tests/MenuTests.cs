@@ -170,10 +170,14 @@ namespace Tests
         }
 
         [Fact]
-        public void SavedLookShowsInStatsAndCostsEnergy()
+        public void SavedLookShowsInStatsAndCostsEnergyOnlyWhenChanged()
         {
             long energy = PlayerStateContainer.GetEnergy();
             Run("call SceneDialogs.ShowStatsDialog");
+            Run("click _playerBack");
+            Run("click _okButton");
+            Assert.Equal(energy, PlayerStateContainer.GetEnergy());
+
             Run("click _playerBack");
             Run("click _nextFaceButton");
             Run("click _nextBackButton");

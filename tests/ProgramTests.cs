@@ -35,7 +35,7 @@ namespace Tests
             Assert.Equal(ProgrammUtils.GetCodingSpeed(), app.Progress);
             Assert.Contains("_progressBar/_text: 8/629", Run("show"));
             Assert.NotEmpty(UnityEngine.Object.FindObjectOfType<net.branovia.developer.View.PcCoderScript>().GetComponentInChildren<UnityEngine.UI.Text>().text);
-            Assert.Equal(5000 - Constants.EnergyPerProgrammClick, PlayerStateContainer.GetEnergy() + 50);
+            Assert.Equal(5000 - Constants.EnergyPerProgrammClick, PlayerStateContainer.GetEnergy());
             Assert.True(PlayerStateContainer.GetFood() < 5000 && PlayerStateContainer.GetHealth() < 5000);
 
             Write(app, app.GetSize() - app.Progress - 1);

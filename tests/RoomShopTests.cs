@@ -26,7 +26,7 @@ namespace Tests
 
             Assert.True(UpgradeUtils.IsUpgradePurchased(UpgradeType.ROOM1_BOOKCASE_1));
             Assert.Equal(90, PlayerStateContainer.GetCashMoney());
-            Assert.Equal(4900, PlayerStateContainer.GetEnergy());
+            Assert.Equal(4950, PlayerStateContainer.GetEnergy());
 
             Run("click Food");
             Run("click _actionButton");

@@ -1,5 +1,7 @@
+using System.Linq;
 using Helpers;
 using net.branovia.developer.Helpers;
+using net.branovia.developer.Model.Data;
 using Xunit;
 
 namespace Tests
@@ -27,8 +29,7 @@ namespace Tests
 
             string screen = Run("show");
             Assert.Contains("dialogs: \n", screen.Replace("\r", string.Empty));
-            Assert.EndsWith("energy 4.95/5, exp 0, level 0", screen);
-            Assert.Equal(4950, PlayerStateContainer.GetEnergy());
+            Assert.EndsWith("energy 5/5, exp 0, level 0", screen);
         }
 
         [Fact]
@@ -45,6 +46,29 @@ namespace Tests
             Restart();
 
             Assert.Equal(2101, PlayerStateContainer.GetCashMoney());
+        }
+
+        [Fact]
+        public void PausingReturnsOnlyWhenTheSavesTheWriterIsRunningAreOnDisk()
+        {
+            long CashOnDisk() => DataHelper.Instance.GetComponent<SimpleSQL.SimpleSQLManager>().Table<HashedLong>().Where(l => l.PrefName == "player_state_cash_money").Select(l => l.Value).FirstOrDefault();
+            PlayerStateContainer.AddCashMoney(1);
+            // Once that save is on disk the writer sleeps 100 ms, then takes all the saves below
+            // at once and spends a while on them.
+            while (CashOnDisk() != 101)
+            {
+                System.Threading.Thread.Sleep(1);
+            }
+            for (int i = 1; i <= 2000; i++)
+            {
+                PlayerStateContainer.AddCashMoney(1);
+            }
+            System.Threading.Thread.Sleep(150);
+
+            // The app loses focus, as on a device before it is paused.
+            typeof(DataHelper).GetMethod("OnApplicationFocus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(DataHelper.Instance, new object[] { false });
+
+            Assert.Equal(2101, CashOnDisk());
         }
     }
 }

@@ -93,6 +93,7 @@ namespace Dialogs {
         }
 
         private void Save() {
+            bool changed = _playerIconName != PlayerViewUtils.GetPlayerIcon() || _playerBackName != PlayerViewUtils.GetPlayerBack() || _nameInput.text != PlayerViewUtils.GetPlayerName();
             PlayerViewUtils.SetPlayerIcon(_playerIconName);
             PlayerViewUtils.SetPlayerBack(_playerBackName);
             PlayerViewUtils.SetPlayerName(_nameInput.text);
@@ -103,9 +104,11 @@ namespace Dialogs {
             // icon, background and name.
             Messenger.Broadcast("PLAYER_VIEW_CHANGED");
 
-            // Saving a new look costs 50 energy. The state event follows so the bars redraw with
-            // the new value.
-            PlayerStateContainer.AddEnergy(-50);
+            // Saving a new look costs 50 energy; an unchanged one is free. The state event follows
+            // so the bars redraw with the new value.
+            if (changed) {
+                PlayerStateContainer.AddEnergy(-50);
+            }
 
             Messenger.Broadcast("PLAYER_STATE_CHANGED");
         }

@@ -47,7 +47,7 @@ namespace net.branovia.developer.Helpers
             PlayerPrefs.SetString(hashedLong.PrefName + LongSuffix + HashSuffix, hashedLong.Hash);
             
             string savedLongs = PlayerPrefs.GetString(SavedLongPrefNames);
-            if (!savedLongs.Contains(hashedLong.PrefName))
+            if (Array.IndexOf(savedLongs.Split(' '), hashedLong.PrefName) < 0)
             {
                 PlayerPrefs.SetString(SavedLongPrefNames, (savedLongs.Length > 0 ? savedLongs + " " : string.Empty) + hashedLong.PrefName);
             }
@@ -91,7 +91,7 @@ namespace net.branovia.developer.Helpers
             PlayerPrefs.SetString(hashedString.PrefName + StringSuffix + HashSuffix, hashedString.Hash);
 
             string savedStrings = PlayerPrefs.GetString(SavedStringPrefNames);
-            if (!savedStrings.Contains(hashedString.PrefName))
+            if (Array.IndexOf(savedStrings.Split(' '), hashedString.PrefName) < 0)
             {
                 PlayerPrefs.SetString(SavedStringPrefNames, (savedStrings.Length > 0 ? savedStrings + " " : string.Empty) + hashedString.PrefName);
             }

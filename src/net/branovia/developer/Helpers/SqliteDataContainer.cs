@@ -174,12 +174,13 @@ namespace net.branovia.developer.Helpers
 		public void OnPause()
 		{
 			Debug.Log("[SqliteDataContainer] OnPause start : commands left count = " + _commandsQueue.Count);
+			// It first waits for a batch the worker is running, even with the queue empty, so the
+			// writes keep their order and are all done when pause returns.
+			lock (executeLock)
 			if (_commandsQueue.Count > 0)
 			{
 				// Draining on pause holds the lock for the whole batch, so game-thread saves block
-				// until every queued command has run. It first waits for a batch the worker is
-				// running, so the writes keep their order.
-				lock (executeLock)
+				// until every queued command has run.
 				lock (lockObject)
 				{
 					while (_commandsQueue.Count > 0)

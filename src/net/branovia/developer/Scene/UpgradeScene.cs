@@ -71,7 +71,7 @@ namespace net.branovia.developer.Scene {
                 ConfCompetition confCompetition = upgrade == null ? null : ReqConfCompetitionContainer.Get(upgrade.UpgradeType);
                 if (_started && !_confDialogShown && confCompetition != null) {
                     FindObjectOfType<SceneDialogs>().ShowTwoButtonsDialog("conf_competition_await_title", 
-                                                                          confCompetition.Type == ConfCompetitionType.Conference || confCompetition.Type == ConfCompetitionType.CupCompetition
+                                                                          confCompetition.Type == ConfCompetitionType.CupCompetition
                                                                                   ? "competition_await_message" : "conf_await_message", 
                                                                           () => {
                                                                               GetComponent<CommonScene>().ChangeScene(SceneType.Conference);

@@ -39,11 +39,6 @@ namespace net.branovia.developer.View
                 _appearEffectPosition.x = rect.position.x + rect.sizeDelta.x / 2;
                 _appearEffectPosition.y =  rect.position.y + rect.sizeDelta.y / 2;
             }
-            else
-            {
-                _appearEffectPosition.x = rect.position.x + rect.sizeDelta.x / 2;
-                _appearEffectPosition.y = rect.position.y + rect.sizeDelta.y / 2;
-            }
             
 		}
 
