@@ -140,14 +140,14 @@ namespace net.branovia.developer.Helpers
         /// </summary>
         private void ApplyInitialValues()
         {
-            Utils.UpgradeUtils.UpdateUpgrades();
+            UpgradeUtils.UpdateUpgrades();
 
             PlayerStateContainer.AddHealth(PlayerStateContainer.GetMaxHealth());
 			PlayerStateContainer.AddFood(PlayerStateContainer.GetMaxFood());
             PlayerStateContainer.AddEnergy(PlayerStateContainer.GetMaxEnergy());
             PlayerStateContainer.AddCashMoney(100);
 
-            Utils.UpgradeUtils.OnRoomPaid();
+            UpgradeUtils.OnRoomPaid();
         }
 
         /// <summary>
@@ -178,18 +178,18 @@ namespace net.branovia.developer.Helpers
         /// </summary>
         private HashedLong GetHashedLong(string prefName)
         {
-            HashedLong longData;
+            HashedLong hashedLong;
             if (_longData.ContainsKey(prefName))
             {
-                longData = _longData[prefName];
+                hashedLong = _longData[prefName];
             }
             else
             {
-                longData = new HashedLong(prefName);
-                _longData[prefName] = longData;
+                hashedLong = new HashedLong(prefName);
+                _longData[prefName] = hashedLong;
             }
 
-            return longData;
+            return hashedLong;
         }
 
         public List<HashedLong> GetHashedLongs()

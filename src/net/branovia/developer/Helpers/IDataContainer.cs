@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using Model;
 using net.branovia.developer.Model.Data;
 
 namespace net.branovia.developer.Helpers
@@ -25,11 +26,11 @@ namespace net.branovia.developer.Helpers
 		/// <summary>
 		/// Orders, unlike apps and games, can also be removed.
 		/// </summary>
-		List<global::Model.Order> GetOrders();
+		List<Order> GetOrders();
 		
-		void Save( global::Model.Order order );
+		void Save( Order order );
 
-		void Remove( global::Model.Order order );
+		void Remove( Order order );
 		
 		List<Game> GetGames();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Model;
 using net.branovia.developer.Model.Data;
 using UnityEngine;
 
@@ -126,17 +127,17 @@ namespace net.branovia.developer.Helpers
             throw new NotImplementedException();
         }
 
-        public List<global::Model.Order> GetOrders()
+        public List<Order> GetOrders()
         {
             throw new NotImplementedException();
         }
 
-        public void Save(global::Model.Order order)
+        public void Save(Order order)
         {
             throw new NotImplementedException();
         }
 
-        public void Remove(global::Model.Order order)
+        public void Remove(Order order)
         {
             throw new NotImplementedException();
         }
@@ -159,8 +160,8 @@ namespace net.branovia.developer.Helpers
 
         private string[] GetSavedStringNames()
         {
-            var savedLongs = PlayerPrefs.GetString(SavedStringPrefNames);
-            return (savedLongs.Length > 0) ? savedLongs.Split(' ') : new string[0];
+            var savedStrings = PlayerPrefs.GetString(SavedStringPrefNames);
+            return (savedStrings.Length > 0) ? savedStrings.Split(' ') : new string[0];
         }
 
         /// <summary>

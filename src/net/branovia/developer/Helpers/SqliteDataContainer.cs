@@ -65,12 +65,12 @@ namespace net.branovia.developer.Helpers
 		public HashedLong[] GetLongs()
 		{
 			List<HashedLong> hashedLongs = new List<HashedLong>(from hl in _sqlManager.Table<HashedLong>() select hl);
-			return hashedLongs.ToArray<HashedLong>();
+			return hashedLongs.ToArray();
 		}
 
 		public HashedString GetString(string name)
 		{
-			List<HashedString> list = new List<HashedString>(_sqlManager.Table<HashedString>().Where(hl => hl.PrefName == name));
+			List<HashedString> list = new List<HashedString>(_sqlManager.Table<HashedString>().Where(hs => hs.PrefName == name));
 			return list.Count > 0 ? list[0] : new HashedString(name);
 		}
 
@@ -86,13 +86,13 @@ namespace net.branovia.developer.Helpers
 
 		public HashedString[] GetStrings()
 		{
-			List<HashedString> hashedLongs = new List<HashedString>(from hl in _sqlManager.Table<HashedString>() select hl);
-			return hashedLongs.ToArray<HashedString>();
+			List<HashedString> hashedStrings = new List<HashedString>(from hs in _sqlManager.Table<HashedString>() select hs);
+			return hashedStrings.ToArray();
 		}
 
 		public List<App> GetApps()
 		{
-			return new List<App>(from hl in _sqlManager.Table<App>() select hl);
+			return new List<App>(from app in _sqlManager.Table<App>() select app);
 		}
 
 		public void Save(App app)
@@ -107,7 +107,7 @@ namespace net.branovia.developer.Helpers
 
 		public List<Game> GetGames()
 		{
-			return new List<Game>(from hl in _sqlManager.Table<Game>() select hl);
+			return new List<Game>(from game in _sqlManager.Table<Game>() select game);
 		}
 
 		public void Save(Game game)
@@ -122,7 +122,7 @@ namespace net.branovia.developer.Helpers
 
 		public List<Order> GetOrders()
 		{
-			return new List<Order>(from hl in _sqlManager.Table<Order>() select hl);
+			return new List<Order>(from order in _sqlManager.Table<Order>() select order);
 		}
 
 		public void Save(Order order)

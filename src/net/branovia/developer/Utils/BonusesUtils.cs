@@ -42,9 +42,8 @@ namespace net.branovia.developer.Utils
                         break;
 
                     default:
-                        // The exception message carries only the bonus type name, since the empty
-                        // string is just there to force string concatenation.
-                        throw new ArgumentOutOfRangeException(string.Empty + bonus.Type);
+                        // The exception message carries only the bonus type name.
+                        throw new ArgumentOutOfRangeException(bonus.Type.ToString());
                 }
             }
         }
@@ -131,10 +130,7 @@ namespace net.branovia.developer.Utils
                                 // A coding-speed bonus on a part outside the Cpu, Ram, Hdd, Video
                                 // and Net families is only logged, listing all of that upgrade's
                                 // bonus types, and is otherwise dropped.
-                                Debug.Log (pcUpgrade.PcUpgradeType + " - " + bonus.Type + " - " + string.Join("; ", pcUpgrade.Bonuses.Select(delegate (Bonus bonus1, int i1)
-                                             {
-                                                 return bonus1.Type.ToString();
-                                             }).Cast<string>().ToArray()));
+                                Debug.Log (pcUpgrade.PcUpgradeType + " - " + bonus.Type + " - " + string.Join("; ", pcUpgrade.Bonuses.Select(b => b.Type.ToString()).ToArray()));
                             }
                             break;
 
@@ -146,7 +142,7 @@ namespace net.branovia.developer.Utils
                             // Any type not listed, including the max-stat and food types, throws
                             // and stops the loop; bonuses earlier in the array have already been
                             // applied.
-                            throw new ArgumentOutOfRangeException(string.Empty + bonus.Type);
+                            throw new ArgumentOutOfRangeException(bonus.Type.ToString());
                     }
                 }
                 else
@@ -211,10 +207,7 @@ namespace net.branovia.developer.Utils
                             } 
                             else
                             {
-                                Debug.Log (pcUpgrade.PcUpgradeType + " - " + bonus.Type + " - " + string.Join("; ", pcUpgrade.Bonuses.Select(delegate (Bonus bonus1, int i1)
-                                             {
-                                                 return bonus1.Type.ToString();
-                                             }).Cast<string>().ToArray()));
+                                Debug.Log (pcUpgrade.PcUpgradeType + " - " + bonus.Type + " - " + string.Join("; ", pcUpgrade.Bonuses.Select(b => b.Type.ToString()).ToArray()));
                             }
                             break;
 
@@ -222,7 +215,7 @@ namespace net.branovia.developer.Utils
                             break;
 
                         default:
-                            throw new ArgumentOutOfRangeException(string.Empty + bonus.Type);
+                            throw new ArgumentOutOfRangeException(bonus.Type.ToString());
                     }
                 }
 
@@ -251,7 +244,7 @@ namespace net.branovia.developer.Utils
                     default:
                         // Only Food and Int are valid on food; any other type throws after the
                         // earlier bonuses were applied.
-                        throw new ArgumentOutOfRangeException(string.Empty + bonus.Type);
+                        throw new ArgumentOutOfRangeException(bonus.Type.ToString());
                 }
             }
         }
@@ -279,7 +272,7 @@ namespace net.branovia.developer.Utils
                         break;
 
                     default:
-                        throw new ArgumentOutOfRangeException(string.Empty + bonus.Type);
+                        throw new ArgumentOutOfRangeException(bonus.Type.ToString());
                 }
             }
         }

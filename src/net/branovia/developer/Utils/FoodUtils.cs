@@ -8,7 +8,7 @@ namespace net.branovia.developer.Utils
     /// </summary>
     public static class FoodUtils
     {
-        public static bool HasFood(Model.Food food)
+        public static bool HasFood(Food food)
         {
             return HasFood(food.FoodType);
         }
@@ -18,17 +18,17 @@ namespace net.branovia.developer.Utils
             return GetFoodCount(type) > 0;
         }
 
-        public static long GetFoodCount(Model.Food food)
+        public static long GetFoodCount(Food food)
         {
             return GetFoodCount(food.FoodType);
         }
 
         public static long GetFoodCount(FoodType type)
         {
-            return Helpers.DataHelper.Instance.GetLong(Model.StaticFoodTypeData.GetCountPrefKey(type));
+            return DataHelper.Instance.GetLong(StaticFoodTypeData.GetCountPrefKey(type));
         }
 
-        public static void BuyFood(Model.Food food, long count)
+        public static void BuyFood(Food food, long count)
         {
             DataHelper.Instance.AppendLong(StaticFoodTypeData.GetCountPrefKey(food.FoodType), count);
         }
@@ -37,12 +37,12 @@ namespace net.branovia.developer.Utils
         /// The stock is decremented without checking it, so callers should check HasFood or
         /// GetFoodCount first; bonuses follow and then listeners get PLAYER_STATE_CHANGED.
         /// </summary>
-        public static void ConsumeFood(Model.Food food, long count)
+        public static void ConsumeFood(Food food, long count)
         {
             DataHelper.Instance.AppendLong(StaticFoodTypeData.GetCountPrefKey(food.FoodType), -count);
             BonusesUtils.ApplyFoodBonuses(food, count);
 
-            Helpers.Messenger.Broadcast("PLAYER_STATE_CHANGED");
+            Messenger.Broadcast("PLAYER_STATE_CHANGED");
         }
     }
 }

@@ -35,7 +35,7 @@ namespace net.branovia.developer.Utils {
             @"order_description_10"
         };
         
-        private static readonly string[] OrderNameIcons = {
+        private static readonly string[] OrderIconNames = {
             @"app",
             @"game"
         };
@@ -131,7 +131,7 @@ namespace net.branovia.developer.Utils {
             var order = new Order {
                 NameKey = OrderNameKeys[index],
                 DescriptionKey = OrderDescriptionKeys[index],
-                IconName = OrderNameIcons[Random.Range(0, OrderNameIcons.Length)],
+                IconName = OrderIconNames[Random.Range(0, OrderIconNames.Length)],
             };
             // The checked setters also keep each value's hash current, unlike a direct field
             // assignment.
@@ -179,9 +179,9 @@ namespace net.branovia.developer.Utils {
         public static Workplace GetFreeWorkspace() {
             // Only purchased desks are considered, and a desk counts as free when no unsold order
             // references its number.
-            var emptyWorkplaces = WorkplacesContainer.GetWorkplaces().Where(workplace => workplace.Purchased);
+            var purchasedWorkplaces = WorkplacesContainer.GetWorkplaces().Where(workplace => workplace.Purchased);
             var orders = DataHelper.Instance.GetOrders().Where(order => order.Sold <= 0L);
-            return emptyWorkplaces.FirstOrDefault(workplace => orders.All(order => order.WorkplaceNumber != workplace.Number));
+            return purchasedWorkplaces.FirstOrDefault(workplace => orders.All(order => order.WorkplaceNumber != workplace.Number));
         }
 
         [CanBeNull]

@@ -43,9 +43,9 @@ namespace net.branovia.developer.Utils {
         }
 
         public static string GetPlayerBack() {
-            string playerIcon = DataHelper.Instance.GetString(BackPrefName);
+            string playerBack = DataHelper.Instance.GetString(BackPrefName);
             // A background that is not in the list falls back to the first background.
-            return PlayerBacks.FirstOrDefault(s => s.Equals(playerIcon)) ?? PlayerBacks[0];
+            return PlayerBacks.FirstOrDefault(s => s.Equals(playerBack)) ?? PlayerBacks[0];
         }
 
         public static void SetPlayerBack(string backName) {
