@@ -239,9 +239,9 @@ namespace Dialogs
 			private void UpdateTimer()
 			{
 				// Remaining time is clamped at zero; e.g. 12.4 s elapsed of 30 shows "00.17".
-				float timer = Mathf.Max(Duration - _timer, 0);
+				float remaining = Mathf.Max(Duration - _timer, 0);
 				_competition._progessBar.SetProgress(Mathf.Min(_timer / Duration, 1));
-				_competition._timerText.text = string.Format(TimerFormat, (int)(timer / 60), (int)(timer % 60));
+				_competition._timerText.text = string.Format(TimerFormat, (int)(remaining / 60), (int)(remaining % 60));
 
 				// The end is checked here on every frame, so the contest stops on the first frame
 				// at or past 30 seconds.
@@ -281,9 +281,8 @@ namespace Dialogs
 
 				// i is the displayed rank and advances one extra step once the player row is
 				// inserted, so rival ranks below the player shift down by one.
-				int j = 0;
 				int i = 1;
-				for (; j < _enemies.Count; j++)
+				for (int j = 0; j < _enemies.Count; j++)
 				{
 					// The player goes in before the first rival they tie or beat, matching the
 					// place rule in EndCompetition.
@@ -502,9 +501,8 @@ namespace Dialogs
 
 				List<string[]> strings = new List<string[]>();
 
-				int j = 0;
 				int i = 1;
-				for (; j < _enemies.Count; j++)
+				for (int j = 0; j < _enemies.Count; j++)
 				{
 					// The player can only sit above rivals that have not finished yet.
 					if (playerPlace <= 0 && Mathf.Floor(_enemies[j].ClicksCount) <= _playerClicks && _enemies[j].CompleteTime == 0)

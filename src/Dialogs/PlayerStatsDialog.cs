@@ -35,7 +35,7 @@ namespace Dialogs {
         private Text _playerName;
         [SerializeField]
         private LocalizedText _levelText;
-        [HeaderAttribute("name-info-bonus")]
+        [Header("name-info-bonus")]
         [SerializeField]
         private TextsList _codingBonusesList;
         [SerializeField]
@@ -94,17 +94,18 @@ namespace Dialogs {
                 // Visible half-height in world units, scaled from a 12.8 x 9.6 reference by the
                 // screen's aspect ratio; for example a 1920x1080 screen gives 4.8 * (1080 * 12.8)
                 // / (1920 * 9.6) = 2.7.
-                float height = 4.8f * (Screen.height * 12.8f) / (Screen.width * 9.6f);
-                // Shrinks the window only when the space under the panel (full height 2 * height
-                // minus the panel) is smaller than 7.23 units; it is never scaled above 1.
-                float scale = Mathf.Min((height * 2 - topMargin) / 7.23f, 1);
+                float halfHeight = 4.8f * (Screen.height * 12.8f) / (Screen.width * 9.6f);
+                // Shrinks the window only when the space under the panel (full height
+                // 2 * halfHeight minus the panel) is smaller than 7.23 units; it is never scaled
+                // above 1.
+                float scale = Mathf.Min((halfHeight * 2 - topMargin) / 7.23f, 1);
                 // Places the window centre half of its scaled 7.23 height (3.615) below the
                 // panel's bottom edge, so its top sits right under the panel.
-                windowRT.anchoredPosition = new Vector2(windowRT.anchoredPosition.x, height - topMargin - 3.615f * scale);
+                windowRT.anchoredPosition = new Vector2(windowRT.anchoredPosition.x, halfHeight - topMargin - 3.615f * scale);
                 windowRT.localScale = new Vector3(scale, scale);
             }
 
-            var s = LevelsContainer.GetCurrentLevel();
+            var currentLevel = LevelsContainer.GetCurrentLevel();
 
             _playerBack.onClick.AddListener (() => {
 
@@ -118,7 +119,7 @@ namespace Dialogs {
 
             UpdateUserView();
 
-            _levelText.SetText("stats_level", s.Number);
+            _levelText.SetText("stats_level", currentLevel.Number);
 
             var pcConfig = PcUpgradeUtils.GetPcConfig();
             var codingBonuses = new List<string[]>();

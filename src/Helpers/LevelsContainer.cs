@@ -54,9 +54,9 @@ namespace Helpers
         [CanBeNull]
         public static Level GetNextLevel()
         {
-            var currentLevelIdx = _levels.IndexOf(GetCurrentLevel()) + 1;
+            var nextLevelIdx = _levels.IndexOf(GetCurrentLevel()) + 1;
 
-            return currentLevelIdx < _levels.Count ? _levels[currentLevelIdx] : null;
+            return nextLevelIdx < _levels.Count ? _levels[nextLevelIdx] : null;
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Helpers
 		        Model.Level curLevel = LevelsContainer.GetCurrentLevel();
 		        // Progress within the current level. Example: level at 100, next at 200, exp 150
 		        // gives 0.5. The float cast on the left side keeps the division fractional.
-		        return ( (float) GetExp() - (float) curLevel.Exp ) / ( nextLevel.Exp - curLevel.Exp );
+		        return ( (float) GetExp() - curLevel.Exp ) / ( nextLevel.Exp - curLevel.Exp );
             }
 			// There is no next level, so the bar shows as full.
 			return 1.0f;
@@ -87,7 +87,7 @@ namespace Helpers
         {
             // A maximum of zero gives NaN or Infinity here rather than an exception, because this
             // is float division.
-            return (float)GetHealth() / (float)GetMaxHealth();
+            return (float)GetHealth() / GetMaxHealth();
         }
         public static long AddHealth(long value)
         {
@@ -139,7 +139,7 @@ namespace Helpers
         }
         public static float GetFoodPercent()
         {
-            return (float)GetFood() / (float)GetMaxFood();
+            return (float)GetFood() / GetMaxFood();
         }
         public static long AddFood(long value)
         {
@@ -170,7 +170,7 @@ namespace Helpers
         }
         public static float GetEnergyPercent()
         {
-            return (float)GetEnergy() / (float)GetMaxEnergy();
+            return (float)GetEnergy() / GetMaxEnergy();
         }
         public static long AddEnergy(long value)
         {
