@@ -1,6 +1,7 @@
 using System.Linq;
 using Helpers;
 using Model;
+using net.branovia.developer;
 using net.branovia.developer.Helpers;
 using net.branovia.developer.Model;
 using net.branovia.developer.Model.Data;
@@ -71,7 +72,7 @@ namespace Dialogs
 			// Tax is taken from the base price alone, not from the sum that includes the premium
 			// bonus.
 			TaxUtils.OnEarnMoney(appPrice);
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 			SoundPlayer.Instance.PlaySound("money_up", 1f);
 			ServicesHelper.Instance.SendAchiev("YOUR_ACHIEVEMENT_ID");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Helpers;
 using Model;
+using net.branovia.developer;
 using net.branovia.developer.Helpers;
 using net.branovia.developer.View;
 using net.branovia.Dialogs.Dialogs;
@@ -97,7 +98,7 @@ namespace Dialogs
 			CompetitionEnded(_confCompetition, place);
 
 			// Each finished contest costs 50 energy, charged after the result is reported.
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 
 			Hide();

@@ -1,4 +1,5 @@
 using System;
+using net.branovia.developer;
 using net.branovia.developer.Helpers;
 using net.branovia.developer.Utils;
 using net.branovia.Dialogs.Dialogs;
@@ -107,7 +108,7 @@ namespace Dialogs {
             // Saving a new look costs 50 energy; an unchanged one is free. The state event follows
             // so the bars redraw with the new value.
             if (changed) {
-                PlayerStateContainer.AddEnergy(-50);
+                PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
             }
 
             Messenger.Broadcast("PLAYER_STATE_CHANGED");

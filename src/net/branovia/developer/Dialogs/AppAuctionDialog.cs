@@ -111,7 +111,7 @@ namespace net.branovia.developer.Dialogs
 			_runButton.gameObject.SetActive(false);
 			// Starting an auction costs 50 energy, and selling costs another 50, so an auction
 			// sale uses 100 in total.
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 		}
 		private void OnAuctionCompleted()
@@ -159,7 +159,7 @@ namespace net.branovia.developer.Dialogs
 			// Tax is charged on the auction price without the premium bonus, while cash gets the
 			// bonus.
 			TaxUtils.OnEarnMoney(_basePricePart + _currentRandomPricePart);
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 			_closeButton.gameObject.SetActive(true);
 			SoundPlayer.Instance.PlaySound("money_up", 1f);

@@ -92,7 +92,7 @@ namespace net.branovia.developer.Dialogs {
 			PlayerStateContainer.AddBankMoney(_value);
 			PlayerStateContainer.AddCashMoney(-_value);
 			// Energy is spent even when the amount is 0.
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 

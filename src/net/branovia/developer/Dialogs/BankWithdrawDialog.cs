@@ -94,7 +94,7 @@ namespace net.branovia.developer.Dialogs {
 			// Only withdrawals reach TaxUtils; deposits do not, so the cash moved here is counted
 			// as earned.
 			TaxUtils.OnEarnMoney(_value);
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 

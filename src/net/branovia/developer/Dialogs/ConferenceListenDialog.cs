@@ -134,7 +134,7 @@ namespace net.branovia.developer.Dialogs
 			// throws.
 			ConferenceEnded(_confCompetition, _score > 0);
 
-			PlayerStateContainer.AddEnergy(-50);
+			PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 			Messenger.Broadcast("PLAYER_STATE_CHANGED");
 
 			Hide();

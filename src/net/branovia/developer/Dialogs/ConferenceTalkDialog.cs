@@ -118,7 +118,7 @@ namespace net.branovia.developer.Dialogs {
       // Success here needs only more than 20 points, while reaching ReqScore (50) also ends the
       // game early.
       ConferenceEnded.Invoke(ConfCompetition, _score > 20);
-      PlayerStateContainer.AddEnergy(-50);
+      PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
       Messenger.Broadcast("PLAYER_STATE_CHANGED");
       Hide();
     }

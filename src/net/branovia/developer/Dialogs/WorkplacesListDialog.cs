@@ -133,7 +133,7 @@ namespace net.branovia.developer.Dialogs
             PlayerStateContainer.AddCashMoney(-order.Price/2);
             OfficeUtils.CancelOrder(workplace, order);
             UpdateCreateItems();
-            PlayerStateContainer.AddEnergy(-50);
+            PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 
             Messenger.Broadcast("PLAYER_STATE_CHANGED");
         }
@@ -145,7 +145,7 @@ namespace net.branovia.developer.Dialogs
             PlayerStateContainer.AddExp(OfficeUtils.GetOrderExp(order));
             OfficeUtils.SetOrderSold(workplace, order, true);
             UpdateCreateItems();
-            PlayerStateContainer.AddEnergy(-50);
+            PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
 
             Messenger.Broadcast("PLAYER_STATE_CHANGED");
             // AppendLong's returned total feeds the counter text, so the shown count matches the

@@ -1,3 +1,4 @@
+using Helpers;
 using net.branovia.developer.Utils;
 
 namespace net.branovia.developer.Model
@@ -40,13 +41,13 @@ namespace net.branovia.developer.Model
                 // Health, food and energy are kept in thousandths, so 1499 is shown as about 1.
                 case BonusType.Health:
                 case BonusType.MaxHealth:
-                    return MathUtils.RoundToLong(Value*0.001f);
+                    return MathUtils.RoundToLong(Value*PlayerStateContainer.HealthDisplayRatio);
                 case BonusType.Food:
                 case BonusType.MaxFood:
-                    return MathUtils.RoundToLong(Value*0.001f);
+                    return MathUtils.RoundToLong(Value*PlayerStateContainer.FoodDisplayRatio);
                 case BonusType.Energy:
                 case BonusType.MaxEnergy:
-                    return MathUtils.RoundToLong(Value*0.001f);
+                    return MathUtils.RoundToLong(Value*PlayerStateContainer.EnergyDisplayRatio);
             }
            return 0; 
         }

@@ -158,7 +158,7 @@ namespace net.branovia.developer.Scene
             // check has passed. Each purchase also costs 50 energy.
             PlayerStateContainer.AddCashMoney(-workplace.Price);
             OfficeUtils.SetWorkplacePurchased(workplace, true);
-            PlayerStateContainer.AddEnergy(-50);
+            PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
             // Tells listeners to refresh their cash and energy displays.
             Messenger.Broadcast("PLAYER_STATE_CHANGED");
         }
@@ -219,7 +219,7 @@ namespace net.branovia.developer.Scene
                             // The flag must be saved before this refresh, because
                             // UpdatePurchasedState reads it back to enable the buttons.
                             UpdatePurchasedState();
-                            PlayerStateContainer.AddEnergy(-50);
+                            PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
                             Messenger.Broadcast("PLAYER_STATE_CHANGED");
                             ServicesHelper.Instance.SendAchiev("ACHIEVEMENT_ID_PLACEHOLDER");
                         }

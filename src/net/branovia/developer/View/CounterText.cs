@@ -88,7 +88,7 @@ namespace net.branovia.developer.View
                 _realValue = realValue;
                 // Half the distance per second gives about two seconds, e.g. 0 to 100 runs at 50
                 // per second.
-                var delta = (realValue - _displayedValue)/2f;
+                var delta = (realValue - _displayedValue)/Time;
                 if (delta > 0)
                 {
                     // Rounding away from zero keeps the speed non-zero for any non-zero delta.
