@@ -329,7 +329,7 @@ namespace net.branovia.developer.Dialogs
 			{
 				string s = string.Empty;
 
-				for (int a = Random.Range(5, 9), i = 0; i < a; i++)
+				for (int length = Random.Range(5, 9), i = 0; i < length; i++)
 				{
 					s += Alphabet[Random.Range(0, Alphabet.Length)];
 				}

@@ -20,15 +20,15 @@ namespace net.branovia.developer.Dialogs {
   public class ConferenceTalkDialog : Dialog{
     /// <summary>
     /// Builds an opening tag from Color.green's RGB plus alpha FF, so filled letters show bold
-    /// green despite the field name.
+    /// green.
     /// </summary>
-    private readonly string _redColorTagsLeft = 
+    private readonly string _greenColorTagsLeft = 
       "<b><color=#" 
       + ((int) (255 * Color.green.r)).ToString("X2")
       + ((int) (255 * Color.green.g)).ToString("X2")
       + ((int) (255 * Color.green.b)).ToString("X2")
-      + ((int) (255)).ToString("X2") + ">";
-    private readonly string _redColorTagsRight = "</color></b>";
+      + 255.ToString("X2") + ">";
+    private readonly string _greenColorTagsRight = "</color></b>";
     private const string TimerFormat = "{0:00}.{1:00}";
     private const int ReqScore = 50;
     private const string Alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
@@ -94,7 +94,7 @@ namespace net.branovia.developer.Dialogs {
       UpdateTimer();
     }
 
-    private void StartListenConf() {
+    private void StartTalkConf() {
       _active = true;
       _ended = false;
       _addedLettersCount = 0;
@@ -112,7 +112,7 @@ namespace net.branovia.developer.Dialogs {
       }
     }
 
-    void EndListenConf() {
+    void EndTalkConf() {
       _active = false;
       _ended = true;
       // Success here needs only more than 20 points, while reaching ReqScore (50) also ends the
@@ -161,14 +161,14 @@ namespace net.branovia.developer.Dialogs {
       // Ending is checked here rather than in Update, so the Start call with _timer at 0 never
       // triggers it.
       if (_timer >= ConfDuration) {
-        EndListenConf();
+        EndTalkConf();
       }
     }
 
     private void UpdateScore() {
       _scoreText.text = _score.ToString();
       if (_score >= ReqScore) {
-        EndListenConf();
+        EndTalkConf();
       }
       _progressBar.SetProgress(System.Math.Min(1.0f, (_score / (ReqScore * 1.0f))) );
     }
@@ -176,26 +176,26 @@ namespace net.branovia.developer.Dialogs {
     private void OnKeyboardClicked() {
       // The first tap starts the round; taps after it has ended do nothing.
       if (!_active && !_ended) {
-        StartListenConf();
+        StartTalkConf();
       }
       else if (_active) {
-        int rightColumnIndex = -1;
+        int filledColumnIndex = -1;
         // Find the 1st (from bottom) available column with spaces.
         for (int rowIndex = _rowsCount - 1; rowIndex >= 0; rowIndex--) {
           for (int columnIndex = 0; columnIndex < _columnRowsStrings.Count; columnIndex++) {
             if (_columnRowsStrings[columnIndex][rowIndex].Equals(" ")) {
-              _columnRowsStrings[columnIndex][rowIndex] = _redColorTagsLeft + GetRandomLetter(false) + _redColorTagsRight;
-              rightColumnIndex = columnIndex;
+              _columnRowsStrings[columnIndex][rowIndex] = _greenColorTagsLeft + GetRandomLetter(false) + _greenColorTagsRight;
+              filledColumnIndex = columnIndex;
               break;
             }
           }
-          if (rightColumnIndex >= 0) {
+          if (filledColumnIndex >= 0) {
             break;
           }
         }
-        if (rightColumnIndex >= 0) {
+        if (filledColumnIndex >= 0) {
           Debug.Log("[ConferenceDialog] OnKeyboardClicked : true");
-          _texts.Texts[rightColumnIndex].text = string.Join("\n", _columnRowsStrings[rightColumnIndex].ToArray());
+          _texts.Texts[filledColumnIndex].text = string.Join("\n", _columnRowsStrings[filledColumnIndex].ToArray());
           ++_score;
         }
         else {
@@ -228,7 +228,7 @@ namespace net.branovia.developer.Dialogs {
     private void ShowAlert() {
       // Each alert is a fresh copy of the inactive template, so overlapping alerts can play at
       // once.
-      var alert = (GameObject) Instantiate(_alertObject, GetComponent<RectTransform>());
+      var alert = Instantiate(_alertObject, GetComponent<RectTransform>());
       alert.SetActive(true);
     }
   }
