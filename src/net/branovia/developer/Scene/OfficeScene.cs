@@ -53,31 +53,31 @@ namespace net.branovia.developer.Scene
             Debug.Log("[OfficeScene] UpdatePurchasedState : " + DataHelper.Instance.GetLong("office"));
             // Any value above zero counts as owned; zero, a missing value or a negative value
             // leaves every office button disabled.
-            bool state = (DataHelper.Instance.GetLong("office") > 0);
+            bool purchased = (DataHelper.Instance.GetLong("office") > 0);
 
             foreach (Button btn in _officeButtons)
             {
-                btn.interactable = state;
+                btn.interactable = purchased;
                 // A clear colour hides the button without deactivating it, so the layout stays the
                 // same whether or not the office is owned.
-                btn.image.color = (state) ? UnityEngine.Color.white : UnityEngine.Color.clear;
+                btn.image.color = (purchased) ? UnityEngine.Color.white : UnityEngine.Color.clear;
                 foreach (
                     RectTransform rectTransform in
                         btn.GetComponent<RectTransform>())
                 {
                     // Iterating a RectTransform yields its direct children only; each one is
                     // expected to carry an Image, or GetComponent returns null here.
-                    rectTransform.GetComponent<Image>().color = (state) ? UnityEngine.Color.white : UnityEngine.Color.clear;
+                    rectTransform.GetComponent<Image>().color = (purchased) ? UnityEngine.Color.white : UnityEngine.Color.clear;
                 }
             }
 
-            if (state)
+            if (purchased)
             {
                 HelpScene helpScene = GetComponent<HelpScene>();
                 // Any stops at the first help type whose ShowHelp returns true, so at most one of
                 // these help entries starts per call. When the greeting's callback runs, it then
                 // asks for the completed help.
-                bool completed = new[]
+                new[]
                 {
                     HelpType.HELP_43_OFFICE_GREETINGS,
                     HelpType.HELP_44_OFFICE_COMPLETED
@@ -213,16 +213,14 @@ namespace net.branovia.developer.Scene
                             return;
                         }
 
-                        {
-                            PlayerStateContainer.AddCashMoney(-5000);
-                            DataHelper.Instance.SetLong("office", 1);
-                            // The flag must be saved before this refresh, because
-                            // UpdatePurchasedState reads it back to enable the buttons.
-                            UpdatePurchasedState();
-                            PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
-                            Messenger.Broadcast("PLAYER_STATE_CHANGED");
-                            ServicesHelper.Instance.SendAchiev("ACHIEVEMENT_ID_PLACEHOLDER");
-                        }
+                        PlayerStateContainer.AddCashMoney(-5000);
+                        DataHelper.Instance.SetLong("office", 1);
+                        // The flag must be saved before this refresh, because
+                        // UpdatePurchasedState reads it back to enable the buttons.
+                        UpdatePurchasedState();
+                        PlayerStateContainer.AddEnergy(-Constants.EnergyPerAction);
+                        Messenger.Broadcast("PLAYER_STATE_CHANGED");
+                        ServicesHelper.Instance.SendAchiev("ACHIEVEMENT_ID_PLACEHOLDER");
                     }
                 );
 					return false;

@@ -157,15 +157,15 @@ namespace net.branovia.developer.Scene
         public void ShowTwoButtonsDialog(string titleKey, string messageKey, CommonDialog.PositiveHandler positiveHandler,
             CommonDialog.NegativeHandler negativeHandler = null)
         {
-            GameObject gameObject = Instantiate(_commonDialogPrefab);
-            gameObject.GetComponent<CommonDialog>()
+            GameObject dialogObject = Instantiate(_commonDialogPrefab);
+            dialogObject.GetComponent<CommonDialog>()
                 .SetTitle(titleKey)
                 .SetMessage(messageKey)
                 .SetNeutralEnabled(false)
                 .SetPositiveHandler(positiveHandler)
                 .SetNegativeHandler(negativeHandler);
 
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         /// <summary>
@@ -175,14 +175,14 @@ namespace net.branovia.developer.Scene
         public void ShowTwoButtonsDialog(string titleKey, [CanBeNull] object[] titleArgs, string messageKey, [CanBeNull] object[] messageArgs, CommonDialog.PositiveHandler positiveHandler,
             CommonDialog.NegativeHandler negativeHandler = null)
         {
-            GameObject gameObject = Instantiate(_commonDialogPrefab);
-            gameObject.GetComponent<CommonDialog>()
+            GameObject dialogObject = Instantiate(_commonDialogPrefab);
+            dialogObject.GetComponent<CommonDialog>()
                 .SetTitle(titleKey, titleArgs)
                 .SetMessage(messageKey, messageArgs)
                 .SetNeutralEnabled(false)
                 .SetPositiveHandler(positiveHandler)
                 .SetNegativeHandler(negativeHandler);
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         /// <summary>
@@ -190,28 +190,28 @@ namespace net.branovia.developer.Scene
         /// </summary>
         public void ShowOneButtonDialog(string titleKey, string messageKey, CommonDialog.NeutralHandler handler = null)
         {
-            GameObject gameObject = Instantiate(_commonDialogPrefab);
-            gameObject.GetComponent<CommonDialog>()
+            GameObject dialogObject = Instantiate(_commonDialogPrefab);
+            dialogObject.GetComponent<CommonDialog>()
                 .SetTitle(titleKey)
                 .SetMessage(messageKey)
                 .SetPositiveEnabled(false)
                 .SetNegativeEnabled(false)
                 .SetNeutralHandler(handler);
 
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowOneButtonDialog(string titleKey, [CanBeNull] object[] titleArgs, string messageKey, [CanBeNull] object[] messageArgs, CommonDialog.NeutralHandler handler = null)
         {
-            GameObject gameObject = Instantiate(_commonDialogPrefab);
-            gameObject.GetComponent<CommonDialog>()
+            GameObject dialogObject = Instantiate(_commonDialogPrefab);
+            dialogObject.GetComponent<CommonDialog>()
                 .SetTitle(titleKey, titleArgs)
                 .SetMessage(messageKey, messageArgs)
                 .SetPositiveEnabled(false)
                 .SetNegativeEnabled(false)
                 .SetNeutralHandler(handler);
 
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowMenuDialog()
@@ -223,9 +223,9 @@ namespace net.branovia.developer.Scene
                 return;
             }
             Debug.Log("[SceneDialogs] ShowMenuDialog : " + true);
-            GameObject gameObject = Instantiate(_menuDialogPrefab);
-            gameObject.GetComponent<Dialog>().SetConflicting(true);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_menuDialogPrefab);
+            dialogObject.GetComponent<Dialog>().SetConflicting(true);
+            ShowDialog(dialogObject);
         }
 
         public void ShowStatsDialog(Dialog.OnDialogHidden onDialogHidden)
@@ -237,11 +237,11 @@ namespace net.branovia.developer.Scene
         		return;
         	}
 
-            GameObject gameObject = Instantiate(_statsDialogPrefab);
-            gameObject.GetComponent<Dialog>()
+            GameObject dialogObject = Instantiate(_statsDialogPrefab);
+            dialogObject.GetComponent<Dialog>()
                 .SetConflicting(true)
                 .AddHiddenDelegate(onDialogHidden);
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
 
             // Runs after ShowDialog so the panel stays on top even if another conflicting dialog
             // has been shown in the meantime.
@@ -252,39 +252,39 @@ namespace net.branovia.developer.Scene
         {
             Debug.Log("[SceneDialogs] ShowPlayerViewDialog : ");
 
-            GameObject gameObject = Instantiate(_playerViewDialogPrefab);
-            gameObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
+            GameObject dialogObject = Instantiate(_playerViewDialogPrefab);
+            dialogObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
 
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowNewLevelDialog()
         {
-            GameObject gameObject = Instantiate(_levelUpDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_levelUpDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         public void ShowProgrammTypeDialog(Dialog.OnDialogHidden onDialogHidden)
         {
-            GameObject gameObject = Instantiate(_programmTypeDialogPrefab);
-            gameObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_programmTypeDialogPrefab);
+            dialogObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
+            ShowDialog(dialogObject);
         }
 
         public void ShowAppCompleteDialog(Dialog.OnDialogHidden onDialogHidden, App app)
         {
-            GameObject gameObject = Instantiate(_appCompleteDialogPrefab);
-            gameObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
-            gameObject.GetComponent<AppCompleteDialog>().App = app;
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_appCompleteDialogPrefab);
+            dialogObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
+            dialogObject.GetComponent<AppCompleteDialog>().App = app;
+            ShowDialog(dialogObject);
         }
 
         public void ShowAppAuctionDialog(Dialog.OnDialogHidden onDialogHidden, App app)
         {
-            GameObject gameObject = Instantiate(_appAuctionDialogPrefab);
-            gameObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
-            gameObject.GetComponent<net.branovia.developer.Dialogs.AppAuctionDialog>().App = app;
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_appAuctionDialogPrefab);
+            dialogObject.GetComponent<Dialog>().AddHiddenDelegate(onDialogHidden);
+            dialogObject.GetComponent<AppAuctionDialog>().App = app;
+            ShowDialog(dialogObject);
         }
 
         public void ShowPurchaseItemsDialog<T>(PurchaseItemView.SceneType viewSceneType,
@@ -298,8 +298,8 @@ namespace net.branovia.developer.Scene
                 return;
             }
 
-            GameObject gameObject = Instantiate(_purchasesListDialogPrefab);
-            PurchaseItemsListDialog dialog = gameObject.GetComponent<PurchaseItemsListDialog>();
+            GameObject dialogObject = Instantiate(_purchasesListDialogPrefab);
+            PurchaseItemsListDialog dialog = dialogObject.GetComponent<PurchaseItemsListDialog>();
 
             dialog.SceneType = viewSceneType;
             dialog.ItemsType = viewItemsType;
@@ -309,7 +309,7 @@ namespace net.branovia.developer.Scene
 
             dialog.SetConflicting(true)
                 .AddHiddenDelegate(onDialogHidden);
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowPremPurchaseItemsDialog(Dialog.OnDialogHidden onDialogHidden)
@@ -319,42 +319,42 @@ namespace net.branovia.developer.Scene
                 return;
             }
 
-            GameObject gameObject = Instantiate(_premPurchasesListDialogPrefab);
-            Dialog dialog = gameObject.GetComponent<Dialog>();
+            GameObject dialogObject = Instantiate(_premPurchasesListDialogPrefab);
+            Dialog dialog = dialogObject.GetComponent<Dialog>();
 
             dialog.SetConflicting(true)
                 .AddHiddenDelegate(onDialogHidden);
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowBankTaxDialog()
         {
-            GameObject gameObject = Instantiate(_bankTaxDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_bankTaxDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         public void ShowBankWithdrawDialog()
         {
-            GameObject gameObject = Instantiate(_bankWithdrawDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_bankWithdrawDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         public void ShowBankInfoDialog()
         {
-            GameObject gameObject = Instantiate(_bankInfoDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_bankInfoDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         public void ShowBankDepositTypeDialog()
         {
-            GameObject gameObject = Instantiate(_bankDepositTypeDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_bankDepositTypeDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         public void ShowBankDepositDialog()
         {
-            GameObject gameObject = Instantiate(_bankDepositDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_bankDepositDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         //====================
@@ -363,21 +363,21 @@ namespace net.branovia.developer.Scene
 
         public void ShowWorkplacesDialog()
         {
-            GameObject gameObject = Instantiate(_workplacesDialogPrefab);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_workplacesDialogPrefab);
+            ShowDialog(dialogObject);
         }
 
         public void ShowNewOrdersDialog(Workplace workplace = null)
         {
-            GameObject gameObject = Instantiate(_newOrdersDialogPrefab);
+            GameObject dialogObject = Instantiate(_newOrdersDialogPrefab);
             // With no workplace the dialog is shown without one, and the dialog's own default
             // applies.
             if (workplace != null)
             {
-                var dialog = gameObject.GetComponent<NewOrdersListDialog>();
+                var dialog = dialogObject.GetComponent<NewOrdersListDialog>();
                 dialog.Workplace = workplace;
             }
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         //====================
@@ -386,17 +386,17 @@ namespace net.branovia.developer.Scene
 
         public void ShowConfCompetitionListDialog(List<ConfCompetition> confCompetitions)
         {
-            GameObject gameObject = Instantiate(_confCompetitionListDialog);
-            var dialog = gameObject.GetComponent<ConfCompetitionListDialog>();
+            GameObject dialogObject = Instantiate(_confCompetitionListDialog);
+            var dialog = dialogObject.GetComponent<ConfCompetitionListDialog>();
             dialog.ConfCompetitions = confCompetitions;
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowCompetitionDialog(ConfCompetition confCompetition,
             [NotNull] Competition.ResultHandler resultHandler, Dialog.OnDialogHidden dialogHidden = null)
         {
-            GameObject gameObject = Instantiate(_competitionDialogPrefab);
-            var dialog = gameObject.GetComponent<Competition>();
+            GameObject dialogObject = Instantiate(_competitionDialogPrefab);
+            var dialog = dialogObject.GetComponent<Competition>();
             dialog.ConfCompetition = confCompetition;
             // The handler is subscribed here and never removed; it lives as long as the dialog
             // object does.
@@ -406,42 +406,42 @@ namespace net.branovia.developer.Scene
             {
                 dialog.AddHiddenDelegate(dialogHidden);
             }
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowListenConfDialog(ConfCompetition confCompetition,
             [NotNull] ConferenceListenDialog.ResultHandler resultHandler, Dialog.OnDialogHidden dialogHidden = null)
         {
-            GameObject gameObject = Instantiate(_listenConfDialogPrefab);
-            var dialog = gameObject.GetComponent<ConferenceListenDialog>();
+            GameObject dialogObject = Instantiate(_listenConfDialogPrefab);
+            var dialog = dialogObject.GetComponent<ConferenceListenDialog>();
             dialog.ConfCompetition = confCompetition;
             dialog.ConferenceEnded += resultHandler;
             if (dialogHidden != null)
             {
                 dialog.AddHiddenDelegate(dialogHidden);
             }
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowTalkConfDialog(ConfCompetition confCompetition,
             [NotNull] ConferenceTalkDialog.ResultHandler resultHandler, Dialog.OnDialogHidden dialogHidden = null)
         {
-            GameObject gameObject = Instantiate(_talkConfDialogPrefab);
-            var dialog = gameObject.GetComponent<ConferenceTalkDialog>();
+            GameObject dialogObject = Instantiate(_talkConfDialogPrefab);
+            var dialog = dialogObject.GetComponent<ConferenceTalkDialog>();
             dialog.ConfCompetition = confCompetition;
             dialog.ConferenceEnded += resultHandler;
             if (dialogHidden != null)
             {
                 dialog.AddHiddenDelegate(dialogHidden);
             }
-            ShowDialog(gameObject);
+            ShowDialog(dialogObject);
         }
 
         public void ShowWinDialog(ConfCompetition confCompetition)
         {
-            GameObject gameObject = Instantiate(_winDialogPrefab);
-            gameObject.GetComponent<WinDialog>().ConfCompetition = confCompetition;
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_winDialogPrefab);
+            dialogObject.GetComponent<WinDialog>().ConfCompetition = confCompetition;
+            ShowDialog(dialogObject);
         }
 
         //========================
@@ -488,9 +488,9 @@ namespace net.branovia.developer.Scene
             {
                 return;
             }
-            GameObject gameObject = Instantiate(_pcDialogPrefab);
-            gameObject.GetComponent<Dialog>().SetConflicting(true);
-            ShowDialog(gameObject);
+            GameObject dialogObject = Instantiate(_pcDialogPrefab);
+            dialogObject.GetComponent<Dialog>().SetConflicting(true);
+            ShowDialog(dialogObject);
         }
 
         //=========================================

@@ -151,16 +151,16 @@ namespace net.branovia.developer.Scene {
         /// so instances do not pile up.
         /// </summary>
         public void ShowAppearParticle(float x, float y) {
-            GameObject gameObject = Instantiate(_appearParticlePrefab);
-            gameObject.SetActive(true);
-            gameObject.transform.position = new Vector3(x, y);
-            StartCoroutine(HideParticle(gameObject));
+            GameObject particle = Instantiate(_appearParticlePrefab);
+            particle.SetActive(true);
+            particle.transform.position = new Vector3(x, y);
+            StartCoroutine(HideParticle(particle));
         }
 
-        public IEnumerator<WaitForSeconds> HideParticle(GameObject gameObject) {
+        public IEnumerator<WaitForSeconds> HideParticle(GameObject particle) {
             yield return new WaitForSeconds(3);
-            gameObject.SetActive(false);
-            Destroy(gameObject);
+            particle.SetActive(false);
+            Destroy(particle);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace net.branovia.developer.Scene {
             if(DataHelper.Instance.GetLong("PlayerViewDialogShown") <= 0) {
                 return;
             }
-            HelpScene helpScene = this.GetComponent<HelpScene>();
+            HelpScene helpScene = GetComponent<HelpScene>();
             // Any stops at the first hint that ShowHelp actually shows, so only one of the three
             // opening hints opens per call.
             bool showedHelp = new HelpType[]{ HelpType.HELP_01_ROOM_GREETINGS, 
