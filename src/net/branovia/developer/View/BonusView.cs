@@ -11,15 +11,15 @@ namespace net.branovia.developer.View
 
         private Bonus _bonusData;
 
-        public void SetBonusData(Bonus value, bool sumUp)
+        public void SetBonusData(Bonus bonus, bool sumUp)
         {
-            _bonusData = value;
+            _bonusData = bonus;
             if (_bonusData != null)
             {
                 var prefix = string.Empty;
                 // Caps are shown as "/value" so they read like the denominator of a current/max
                 // pair.
-                switch (value.Type)
+                switch (bonus.Type)
                 {
                     case BonusType.MaxHealth:
                     case BonusType.MaxFood:

@@ -44,12 +44,12 @@ namespace net.branovia.developer.View
         private void NextKeyboardImage()
         {
             _keyboardImagesCounter++;
-            // The modulo has one slot more than the images; when number equals Length every image
-            // is hidden, giving an all-off state in the cycle.
-            var number = _keyboardImagesCounter%(_keyboardImages.Length + 1);
+            // The modulo has one slot more than the images; when activeIndex equals Length every
+            // image is hidden, giving an all-off state in the cycle.
+            var activeIndex = _keyboardImagesCounter%(_keyboardImages.Length + 1);
             for (var i = 0; i < _keyboardImages.Length; i++)
             {
-                _keyboardImages[i].gameObject.SetActive(number == i);
+                _keyboardImages[i].gameObject.SetActive(activeIndex == i);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace net.branovia.developer.View
         /// <summary>
         /// Hours and minutes, two digits each.
         /// </summary>
-        private const string TimerText = "{0:D2}.{1:D2}";
+        private const string TimerFormat = "{0:D2}.{1:D2}";
         
         [SerializeField] 
         private Image _iconImage;
@@ -63,7 +63,7 @@ namespace net.branovia.developer.View
             _expText.text = OfficeUtils.GetOrderExp(order) + " XP";
             // Hours are not wrapped at 24; e.g. 90 minutes shows as "01.30" and 26 hours as
             // "26.00".
-            _timerText.text = string.Format(TimerText, order.DurationTicks / System.TimeSpan.TicksPerHour, (order.DurationTicks / System.TimeSpan.TicksPerMinute) % 60);
+            _timerText.text = string.Format(TimerFormat, order.DurationTicks / System.TimeSpan.TicksPerHour, (order.DurationTicks / System.TimeSpan.TicksPerMinute) % 60);
         }
     }
 }

@@ -130,10 +130,10 @@ namespace net.branovia.developer.View
             _keyboardImagesCounter++;
             // The modulus is one larger than the frame count, so one step of each cycle hides
             // every frame; with 3 frames the counter cycles 1,2,3,0 and 3 shows none.
-            int indexToDisable = _keyboardImagesCounter % (keyboardImages.Length + 1);
+            int activeIndex = _keyboardImagesCounter % (keyboardImages.Length + 1);
             for (int i = 0; i < keyboardImages.Length; i++)
             {
-                keyboardImages[i].gameObject.SetActive(indexToDisable == i);
+                keyboardImages[i].gameObject.SetActive(activeIndex == i);
             }
         }
 

@@ -25,8 +25,8 @@ namespace net.branovia.developer.View
             if (visible && !_prevVisible && _effectAllowed)
             {
                 Image image = GetComponent<Image>();
-                // Alpha is reset to zero first so CrossFadeAlpha fades to full over two seconds,
-                // ignoring time scale set to false.
+                // Alpha is reset to zero first so CrossFadeAlpha fades to full over two seconds
+                // (ignoreTimeScale is false).
                 image.canvasRenderer.SetAlpha(0);
                 image.CrossFadeAlpha(1, 2, false);
                 GetComponentInParent<Scene.UpgradeScene>().ShowAppearParticle(_appearEffectPosition.x, _appearEffectPosition.y);

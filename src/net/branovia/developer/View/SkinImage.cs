@@ -21,9 +21,9 @@ namespace net.branovia.developer.View
         // Use this for initialization
         void Start ()
         {
-            CommonScene uScene = GetComponentInParent<CommonScene>();
+            CommonScene common = GetComponentInParent<CommonScene>();
             // Outside a CommonScene the Room1 sprite is used.
-            global::Model.Skin skin = uScene != null ? uScene.GetSkin() : global::Model.Skin.Room1;
+            global::Model.Skin skin = common != null ? common.GetSkin() : global::Model.Skin.Room1;
             switch (skin)
             {
                 case global::Model.Skin.Room1:

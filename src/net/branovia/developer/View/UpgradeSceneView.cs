@@ -50,21 +50,21 @@ namespace net.branovia.developer.View
 
         public virtual void UpdateVisibility()
         {
-            bool activeUpgradeType = UpgradeUtils.IsUpgradeActive(_activeUpgradeType);
-            bool conflictingUpgradeType = false;
-            if (activeUpgradeType)
+            bool upgradeActive = UpgradeUtils.IsUpgradeActive(_activeUpgradeType);
+            bool conflictActive = false;
+            if (upgradeActive)
             {
                 // Conflicts are only checked when the main upgrade is active.
-                conflictingUpgradeType = _conflictingUpgradeTypes.Any(UpgradeUtils.IsUpgradeActive);
+                conflictActive = _conflictingUpgradeTypes.Any(UpgradeUtils.IsUpgradeActive);
             }
 
-            bool alreadyVisible = activeUpgradeType && !conflictingUpgradeType;
+            bool visible = upgradeActive && !conflictActive;
             // A deactivated object no longer runs Start, so later visibility changes depend on
             // UpdateVisibility being called from outside.
-            gameObject.SetActive(alreadyVisible);
+            gameObject.SetActive(visible);
             
             // Показывает эффект появления объекта (только один)
-            if (alreadyVisible && !_prevVisible && _effectAllowed)
+            if (visible && !_prevVisible && _effectAllowed)
             {
                 Image image = GetComponent<Image>();
                 // Alpha is reset to 0 first so the fade always runs the full 2 seconds from
@@ -74,7 +74,7 @@ namespace net.branovia.developer.View
                 GetComponentInParent<Scene.UpgradeScene>().ShowAppearParticle(_appearEffectPosition.x, _appearEffectPosition.y);
                 Helpers.SoundPlayer.Instance.PlaySound("complete");
             }
-            _prevVisible = alreadyVisible;
+            _prevVisible = visible;
             
         }
     }
