@@ -208,7 +208,7 @@ namespace Player
             string prefix = sceneType.ToString().ToUpperInvariant() + "_";
             foreach (Upgrade upgrade in UpgradesContainer.GetUpgrades().Where(upgrade => upgrade.UpgradeType.ToString().StartsWith(prefix)))
             {
-                View<UpgradeSceneView>(views, upgrade.UpgradeType.ToString(), upgrade, Upgrades(upgrade));
+                View<UpgradeSceneView>(views, upgrade.UpgradeType.ToString(), upgrade, IconPath(upgrade));
                 if (PcsContainer.GetPcs().Any(pc => pc.UpgradeType == upgrade.UpgradeType))
                 {
                     Builder.Set(View<PremUpgradeSceneView>(views, "GOLD_PC_" + upgrade.UpgradeType, upgrade, "PremPurchases/gold_comp"), "_premPurchaseType", PremPurchaseType.Pc);
@@ -217,7 +217,7 @@ namespace Player
             }
         }
 
-        private static string Upgrades(Upgrade upgrade)
+        private static string IconPath(Upgrade upgrade)
         {
             return upgrade.IconsFolder + upgrade.IconName;
         }

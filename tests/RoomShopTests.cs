@@ -100,7 +100,7 @@ namespace Tests
         public void ANewLevelShowsTheItemsItUnlocks()
         {
             PlayerStateContainer.AddExp(100);
-            Stage();
+            Settle();
 
             LevelUpDialog dialog = Object.FindObjectOfType<LevelUpDialog>();
             string[] items = dialog.GetComponentsInChildren<net.branovia.developer.View.NewLevelItem>().Select(item => item.PurchaseItem.TitleKey).ToArray();
@@ -168,7 +168,7 @@ namespace Tests
             Assert.True(PcUpgradeUtils.IsUnlockedForActivating(cpu));
         }
 
-        private static void Stage()
+        private static void Settle()
         {
             Player.Stage.Settle();
         }

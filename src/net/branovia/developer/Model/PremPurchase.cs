@@ -56,10 +56,10 @@ namespace net.branovia.developer.Model
                                 return "gold_comp_1";
                         }
                     case PremPurchaseType.Keyboard:
-                        var keyboard = PcUpgradeUtils.GetPc();
+                        var currentPc = PcUpgradeUtils.GetPc();
                         // There is no level-2 keyboard icon, so ROOM1_PC_2 falls through to
                         // "gold_keyboard_1".
-                        switch (keyboard != null ? keyboard.UpgradeType : UpgradeType.ROOM1_PC_1)
+                        switch (currentPc != null ? currentPc.UpgradeType : UpgradeType.ROOM1_PC_1)
                         {
                             case UpgradeType.ROOM3_PC_IMAC:
                                 return "gold_keyboard_4";
